@@ -1,0 +1,9 @@
+using System.Runtime.Serialization.Formatters.Binary;
+
+public enum AssignmentType
+{
+	None		= 0,
+	Easy,
+	Medium,
+	Hard,
+};  // AssignmentType

@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty class with no fields or methods of its own.
+/// </summary>
+public class ProductDataExt
+{
+}

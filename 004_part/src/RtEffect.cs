@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public enum RepeatMode
+{
+	STAMP				= 0,
+	REPEAT,
+	ALIGNEDREPEAT,
+}
+
+public enum BlendOp
+{
+	NONE				= 0,
+	REPLACE,			//	ARG1
+	ADD,				//	ARG1 + ARG2
+	MULTIPLY,			//	ARG1 * ARG2
+	FROMCONSTANT,		//	CONST
+	INVERSE,			//	INV(ARG1)
+	AND,				//	ARG1 & ARG1
+	FROMCOLOR,			//	ARG1 & CONST
+	FROMCOLORINVERSE,	//	ARG1 & INV(CONST)
+	FROMALPHA,			//	ARG1.a & (1,1,1)
+	USEALPHA,			//	ARG1 & ARG2.a
+	USEALPHAMULTCONST,	//	ARG1 & ARG2.a * CONST
+	OVERLAY,			//	ARG1 & ARG2
+	NUMBLENDOP,			//	MAX ID, HIGHEST DEFINITION IN ENUM
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface SnISound
+{
+	SnIChannel			Play();
+	SnIChannel			Play(bool inForce);
+
+}
