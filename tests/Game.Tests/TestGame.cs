@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts a run of the engine stand-in on the test data's levels, as the host does.</summary>
+public static class TestGame
+{
+	/// <summary>The test data folder (levels and resources of the tests).</summary>
+	public static string pData { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }
+
+	/// <summary>The repository's own Levels/ and Resources/.</summary>
+	public static string pRepo
+	{
+		get
+		{
+			string dir = AppContext.BaseDirectory;
+			while (dir != null && !File.Exists(Path.Combine(dir, "Game.csproj"))) dir = Path.GetDirectoryName(dir);
+			return dir;
+		}
+	}
+
+	/// <summary>A new run with an empty save folder; loads the level if one is named.</summary>
+	public static string Start(string inLevel, string inRoot = null)
+	{
+		Assembly.Load("Game");
+		Driver.RefreshTypes();
+		string root = inRoot ?? pData;
+		string save = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
+		Driver.Setup(Path.Combine(root, "Levels"), Path.Combine(root, "Resources"), save);
+		if (inLevel != null) Driver.LoadLevel(inLevel);
+		return save;
+	}
+
+	/// <summary>Whether a log line contains the text.</summary>
+	public static bool Logged(string inText) { return Driver.pLog.Any(l => l.Contains(inText)); }
+}
