@@ -1,0 +1,24 @@
+// Plain stand-in for the console: the disc drive.
+namespace UnityEngine
+{
+	/// <summary>The console's disc drive: here it always reads the game's disc.</summary>
+	public static class WiiDrive
+	{
+		/// <summary>What the drive is doing. The game reads the raw codes 4 (no disc) and 11 (retrying) by
+		/// number, so no value here uses them.</summary>
+		public enum State
+		{
+			/// <summary>The game's disc is in and reads fine.</summary>
+			Ready = 0,
+			/// <summary>The drive failed and can't go on.</summary>
+			FatalError = 1,
+			/// <summary>Another disc is in the drive.</summary>
+			WrongDisk = 6,
+		}
+
+		internal static State mState = State.Ready;
+
+		/// <summary>What the drive is doing: Ready.</summary>
+		public static State state { get { return mState; } }
+	}
+}
