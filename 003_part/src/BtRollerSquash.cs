@@ -584,7 +584,7 @@ public class BtRollerSquash : RollerSquash
          mBundleURL = assetURL;
          // Continues asynchronously in AssetBundleReady. Only the COMPLETE event proceeds, and
          // other events are ignored.
-         RsResourceManager.Load(assetURL,  new RsResourceEventHandler(this, "AssetBundleReady"));
+         RsResourceManager.Load(assetURL,  new RsResourceEventHandler(AssetBundleReady));
        }
     }
 
@@ -1206,7 +1206,7 @@ public class BtRollerSquash : RollerSquash
   private void OnSnEvent(SnEvent sndEvent)
   {
     // mQuestionPromptVOs must be non-empty here, since its last element is read.
-    bool bLastQuestionVOPlayed = mQuestionPromptVOs != null && sndEvent.mClip == mQuestionPromptVOs[mQuestionPromptVOs.Length - 1] && sndEvent.mType == SnEventType.SOUND_COMPLETED;
+    bool bLastQuestionVOPlayed = mQuestionPromptVOs != null && sndEvent.mClip == mQuestionPromptVOs[mQuestionPromptVOs.Length - 1] && sndEvent.mType == SnEventType.END;
     bool isQuestionPlaying = sndEvent.mType == SnEventType.END && IsAudioClipInArray(sndEvent.mClip, mQuestionPromptVOs);
 
     if (bLastQuestionVOPlayed || isQuestionPlaying)
@@ -1246,7 +1246,7 @@ public class BtRollerSquash : RollerSquash
 	    }
 	 }
 	
-	if (sndEvent.mType == SnEventType.BEGIN)
+	if (sndEvent.mType == SnEventType.PLAY)
 	{
 		if((sndEvent.mClip == _QuesitonCompleteVO) || (sndEvent.mClip == _LoseStageVO))
 		{

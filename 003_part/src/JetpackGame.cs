@@ -250,7 +250,7 @@ public class JetpackGame : MonoBehaviour
       
         string assetBundleURL = "RS_CONTENT/Assets/" + CmLessonData.pAssetBundleName;
 		mBundleURL = assetBundleURL;
-        RsResourceManager.Load(assetBundleURL, new RsResourceEventHandler(this, "AssetBundleReady"));
+        RsResourceManager.Load(assetBundleURL, new RsResourceEventHandler(AssetBundleReady));
     }
 
     public void AssetBundleReady(string inURL, RsResourceLoadEvent inEvent, float inProgress, System.Object inFile)
@@ -512,7 +512,7 @@ public class JetpackGame : MonoBehaviour
 
             // Answer items are looked up by name with a two-digit suffix, 01 to 10, so each group
             // must contain all ten names for the current game type.
-            if (_GameType == JetPackGameType.MTN_JET)
+            if (_GameType == JetPackGameType.JETPACK)
             {
                 answerItem = GameObject.Find("PfMtnJetAnswer" + (i + 1).ToString("D2"));
             }
@@ -559,7 +559,7 @@ public class JetpackGame : MonoBehaviour
                         Debug.LogError("!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*");
                     }
                     Material supportMaterial = null;
-                    if ( _GameType == JetPackGameType.MTN_JET )
+                    if ( _GameType == JetPackGameType.JETPACK )
                     {
                         supportMaterial = answerItem.transform.Find("MtnJetAnswer").renderer.materials[ 2 ];
                     }
@@ -626,7 +626,7 @@ public class JetpackGame : MonoBehaviour
                     // texture so the item is not blank.
                     if (!foundArt)
                     {
-                        string answerMeshName = (_GameType == JetPackGameType.MTN_JET) ? "MtnJetAnswer" : "MantaRayAnswer";
+                        string answerMeshName = (_GameType == JetPackGameType.JETPACK) ? "MtnJetAnswer" : "MantaRayAnswer";
                         Material supportMaterial = answerItem.transform.Find(answerMeshName).renderer.materials[2];
                         supportMaterial.mainTexture = _VOItemTexture;
                     }
@@ -705,7 +705,7 @@ public class JetpackGame : MonoBehaviour
 
     private void OnWiiTutorialDone()
     {
-        if (_GameType == JetPackGameType.MTN_JET)
+        if (_GameType == JetPackGameType.JETPACK)
         {
             mbLongIntro = !ProductData.TutorialComplete("MountainJetPack");
         }
@@ -865,11 +865,11 @@ public class JetpackGame : MonoBehaviour
         // Question
         bool bSpeakerButtonOnPlayFinished = (mQuestionPromptVOs != null &&
                                                 sndEvent.mClip == mQuestionPromptVOs[mQuestionPromptVOs.Length - 1] &&
-                                                sndEvent.mType == SnEventType.END_OF_QUEUE);
+                                                sndEvent.mType == SnEventType.END_QUEUE);
 
         // A question prompt stopped partway, for example by the speaker replay stopping the
         // channel, also re-enables the speaker and help buttons.
-        bool bSpeakerButtonOnStopped = (sndEvent.mType == SnEventType.STOPPED &&
+        bool bSpeakerButtonOnStopped = (sndEvent.mType == SnEventType.STOP &&
                                         IsAudioClipInArray(sndEvent.mClip, mQuestionPromptVOs));
 
         if (bSpeakerButtonOnStopped || bSpeakerButtonOnPlayFinished)
@@ -887,7 +887,7 @@ public class JetpackGame : MonoBehaviour
         }
 
         // If the help voice over finished playback, stop the speaker button animation
-        if (sndEvent.mType == SnEventType.STOPPED || sndEvent.mType == SnEventType.PLAY_FINISHED)
+        if (sndEvent.mType == SnEventType.STOP || sndEvent.mType == SnEventType.END)
         {
             if (IsAudioClipInArray(sndEvent.mClip, _HelpVOs))
             {
@@ -898,7 +898,7 @@ public class JetpackGame : MonoBehaviour
             }
         }
 
-        if (sndEvent.mType == SnEventType.STOPPED || sndEvent.mType == SnEventType.PLAY_FINISHED)
+        if (sndEvent.mType == SnEventType.STOP || sndEvent.mType == SnEventType.END)
         {
             // The short intro, whether it finishes or is skipped with a stop, starts the stage.
             if (sndEvent.mClip == _ShortIntroVO)
@@ -923,7 +923,7 @@ public class JetpackGame : MonoBehaviour
                         // tutorial done and starts the stage, so later rounds get the short intro.
                         if ((i == _LongIntroVOs.Length - 1))
                         {
-                            if (_GameType == JetPackGameType.MTN_JET)
+                            if (_GameType == JetPackGameType.JETPACK)
                             {
                                 ProductData.AddTutorial("MountainJetPack");
                             }
@@ -1616,7 +1616,7 @@ public class JetpackGame : MonoBehaviour
             // game type.
             lastScene = "GameMenu";
         }
-        else if (_GameType == JetPackGameType.MTN_JET)
+        else if (_GameType == JetPackGameType.JETPACK)
         {
             lastScene = "IslandHub";
             AvAvatar.pStartLocation = "PfMarker_IhMtnJetPackExit";
@@ -1875,7 +1875,7 @@ public class JetpackGame : MonoBehaviour
             string jetpackGameContainerString = "";
             Destroy(mCurrentAnswerGroup);
             mCurrentAnswerGroup = null;
-            if (_GameType == JetPackGameType.MTN_JET)
+            if (_GameType == JetPackGameType.JETPACK)
             {
                 jetpackGameContainerString = "JetPackGameContainer";
             }

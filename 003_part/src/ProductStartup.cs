@@ -30,11 +30,11 @@ public class ProductStartup : MonoBehaviour
 	private void Awake()
 	{
 		// Only a fresh boot turns on the logo screen. After a console reset the game mode is no
-		// longer STARTUP, and UiStartup keeps whatever state the scene gave it.
-		if (WiiFrameUpdate.pGameMode == GameMode.STARTUP)
+		// longer NONE, and UiStartup keeps whatever state the scene gave it.
+		if (WiiFrameUpdate.pGameMode == GameMode.NONE)
 		{
 			Debug.Log("NOTE: Starup screen enabled -- NO RESET DETECTED!!");
-			// -1 means no save slot is chosen. Update treats -1 outside STARTUP as an error.
+			// -1 means no save slot is chosen. Update treats -1 outside NONE as an error.
 			WiiFrameUpdate.pSlotIndex = -1;
 			
 			UiStartup control = GetComponent(typeof(UiStartup)) as UiStartup;
@@ -198,9 +198,9 @@ public class ProductStartup : MonoBehaviour
 		{
 			mInitialized = true;
 			
-			// Outside STARTUP this is a relaunch after a console reset, and pSlotIndex still holds
+			// Outside NONE this is a relaunch after a console reset, and pSlotIndex still holds
 			// the slot from before it.
-			if (WiiFrameUpdate.pGameMode != GameMode.STARTUP)
+			if (WiiFrameUpdate.pGameMode != GameMode.NONE)
 			{
 				int	slot = WiiFrameUpdate.pSlotIndex;
 				
@@ -227,7 +227,7 @@ public class ProductStartup : MonoBehaviour
 			if (mReloadingDataFromReset == true)
 			{
 				// This is a reset, wait until user data is loaded
-				if (WiiFrameUpdate.pWiiState == WiiState.NAND_ERROR)
+				if (WiiFrameUpdate.pWiiState == WiiState.NANDERROR)
 				{
 					// The reset is abandoned. Saved reset values are cleared and the game goes to
 					// the main menu instead.

@@ -744,8 +744,8 @@ public class RewardSequence : MonoBehaviour
     /// <param name="sndEvent"></param>
 	private void OnSnEvent(SnEvent sndEvent)
 	{
-		// Audio_Stop counts as well, so stopping the pool also reaches this handler.
-		if(sndEvent.mType == SnEventType.Audio_End || sndEvent.mType == SnEventType.Audio_Stop)
+		// STOP counts as well, so stopping the pool also reaches this handler.
+		if(sndEvent.mType == SnEventType.END || sndEvent.mType == SnEventType.STOP)
 		{
             if (sndEvent.mClip == _HeliumRewardVO && mbIsHTSequencePlaying)
             {

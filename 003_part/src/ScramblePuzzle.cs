@@ -26,14 +26,14 @@ public class ScramblePuzzle : MonoBehaviour
 		AvAvatar.SetActive(false);
 		PuzzleCamera.active = true;
         // Loading is asynchronous; the UI appears only when the COMPLETE event arrives.
-        RsResourceManager.Load(BundlePrefix + Unity3dDataFile, new RsResourceEventHandler((object)this, "EventHandlerBundle"));
+        RsResourceManager.Load(BundlePrefix + Unity3dDataFile, new RsResourceEventHandler(EventHandlerBundle));
 	}
 	
 	private void EventHandlerBundle(string url, RsResourceLoadEvent inEvent, float inProgress, object inObject)
     {
 		if (inEvent == RsResourceLoadEvent.COMPLETE)
         {
-			PuzzleAssetBundle = (AssetBundle)inObject;
+			PuzzleAssetBundle = ((RsBundle)inObject).pAssetBundle;
 			
 			mUiGameObject = (GameObject) GameObject.Instantiate(PuzzleAssetBundle.Load(UiPrefab));
 			// Parented here so the UI is kept under this object.

@@ -165,7 +165,7 @@ public class UiDanceMain : UiInterface
 	}
 	
 	public void OnIntroMovieEvent(UiMovieEventType etype){
-		if(etype == UiMovieEventType.STOP || etype == UiMovieEventType.DONE){
+		if(etype == UiMovieEventType.STOP || etype == UiMovieEventType.END){
 			// Destroy accepts a null reference here, so this is harmless when no generic DB was
 			// created.
 			Destroy(mUiGenericDB);
@@ -220,20 +220,20 @@ public class UiDanceMain : UiInterface
 			base.OnGUI();
 		}
 		
-		// Re-applied on every GUI pass so the chosen level stays ON even if the base drawing
+		// Re-applied on every GUI pass so the chosen level stays CLICKED even if the base drawing
 		// resets item states. With no level flag set, states are left as they are.
 		if(easyBtnPressed == true){
-			mEasyBtn.SetState(UiItemState.ON);
+			mEasyBtn.SetState(UiItemState.CLICKED);
 			mMedBtn.SetState(UiItemState.NORMAL);
 			mHardBtn.SetState(UiItemState.NORMAL);
 		} else if(medBtnPressed == true){
 			mEasyBtn.SetState(UiItemState.NORMAL);
-			mMedBtn.SetState(UiItemState.ON);
+			mMedBtn.SetState(UiItemState.CLICKED);
 			mHardBtn.SetState(UiItemState.NORMAL);
 		} else if(hardBtnPressed == true){
 			mEasyBtn.SetState(UiItemState.NORMAL);
 			mMedBtn.SetState(UiItemState.NORMAL);
-			mHardBtn.SetState(UiItemState.ON);
+			mHardBtn.SetState(UiItemState.CLICKED);
 		}
 	}
 		

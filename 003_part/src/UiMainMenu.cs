@@ -13,7 +13,7 @@ public class UiMainMenu : UiInterface
             if (inItem.GetName() == "TxtStoryMode")
             {
                 mWaitingState = true;
-                WiiFrameUpdate.pGameMode = GameMode.Adventure;
+                WiiFrameUpdate.pGameMode = GameMode.STORY;
                 Debug.Log(".............Load the game data from slot................... " +UiProfiles.pSlotIdx);
                 WiiFrameUpdate.LoadUserDataBySlot(UiProfiles.pSlotIdx);
 
@@ -22,8 +22,8 @@ public class UiMainMenu : UiInterface
             else if (inItem.GetName() == "TxtDrillMode")
             {
                 // Sets the game mode before entering the drill menu so the mini-game levels start
-                // in Mechanic mode.
-                WiiFrameUpdate.pGameMode = GameMode.Mechanic;
+                // in DRILL mode.
+                WiiFrameUpdate.pGameMode = GameMode.DRILL;
                 UiGameMenu.pGameMenu.GoToMenuState(MenuState.DRILLMODE);
 
             }

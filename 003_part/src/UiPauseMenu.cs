@@ -57,7 +57,7 @@ public class UiPauseMenu : UiInterface {
 		public override void Start () {
 			base.Start();
 			// Clears any pause flag left over so a new scene never starts paused.
-			WiiFrameUpdate.pWiiSystemFlags &= ~WiiSystemFlags.IS_GAME_PAUSED;
+			WiiFrameUpdate.pWiiSystemFlags &= ~WiiSystemFlags.PAUSED;
 		}
 		
 		public override void ProcessClicked(UiItem inItem){
@@ -80,7 +80,7 @@ public class UiPauseMenu : UiInterface {
 			if(WiiLoadingScreen.pActive || IsPauseDisabledForLevel())
 			{
                 // Don't allow pausing while the loading screen is displayed
-                WiiFrameUpdate.pWiiSystemFlags &= ~WiiSystemFlags.IS_GAME_PAUSED;
+                WiiFrameUpdate.pWiiSystemFlags &= ~WiiSystemFlags.PAUSED;
                 return;
 			}
 			
@@ -120,7 +120,7 @@ public class UiPauseMenu : UiInterface {
 		/// overwritten, and SetUnPauseVar restores from these fields.
 		/// </summary>
 		void SetPauseVar(){
-            WiiFrameUpdate.pWiiSystemFlags |= WiiSystemFlags.IS_GAME_PAUSED;
+            WiiFrameUpdate.pWiiSystemFlags |= WiiSystemFlags.PAUSED;
             mSavedTimeScale = Time.timeScale;
 			Time.timeScale = 0;
 			// mute audio (this method freezes all audio (music, sfx, vo))
@@ -143,7 +143,7 @@ public class UiPauseMenu : UiInterface {
 		}
 		
 		void SetUnPauseVar(){
-            WiiFrameUpdate.pWiiSystemFlags &= ~WiiSystemFlags.IS_GAME_PAUSED;
+            WiiFrameUpdate.pWiiSystemFlags &= ~WiiSystemFlags.PAUSED;
 			
 			Time.timeScale = mSavedTimeScale;
 

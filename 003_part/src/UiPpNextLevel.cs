@@ -481,7 +481,7 @@ public class UiPpNextLevel : UiInterface
         {
             pUiDisplayText.SetText(textToDisplay);
 
-            if (iDisplayTextFlag == DisplayTextFlag.IN_PROGRESS)
+            if (iDisplayTextFlag == DisplayTextFlag.NEXT_LEVEL)
             {
                 pUiNextLevel.SetText((UiPushToolbar.pInstance._CurrentLevel + 2).ToString());
             }

@@ -227,7 +227,7 @@ public class UiShowJudges : UiInterface
 	/// </summary>
 	public void OnSnEvent(SnEvent sndEvent)
 	{
-		if(sndEvent.mType == SnEventType.Playback)
+		if(sndEvent.mType == SnEventType.END)
 		{
             if(sndEvent.mClip == _SndJudgeScore)
             {

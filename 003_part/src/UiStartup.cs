@@ -71,7 +71,7 @@ public class UiStartup : UiInterface
 
 		
 		// We cancel anything at fail state
-		if (WiiFrameUpdate.pWiiState == WiiState.NAND_ERROR ||
+		if (WiiFrameUpdate.pWiiState == WiiState.NANDERROR ||
 			WiiFrameUpdate.pWiiState == WiiState.SAVE_NOTICE)
 		{
 			// Stop movie and show splash
@@ -114,7 +114,7 @@ public class UiStartup : UiInterface
 			// See if its time to start the opening movie
 			if (WiiFrameUpdate.pStartComplete &&
 				mbBeforeMoviePlaying == true &&
-				WiiFrameUpdate.pWiiState != WiiState.NAND_ERROR)
+				WiiFrameUpdate.pWiiState != WiiState.NANDERROR)
 			{
 				// Cleared first so the movie is started only once.
 				mbBeforeMoviePlaying = false;
@@ -209,7 +209,7 @@ public class UiStartup : UiInterface
 		mbMoviePlaying = false;
 		
 		// On a NAND error the timer never starts, so this screen does not load the menu.
-		if (WiiFrameUpdate.pWiiState != WiiState.NAND_ERROR)
+		if (WiiFrameUpdate.pWiiState != WiiState.NANDERROR)
 			mbTimerActive  = true;
 
 		WiiMoviePlayer.Stop();

@@ -149,8 +149,9 @@ public class UiTutorialDB : UiInterface
 		}
 	}
 	
-	private void OnSnEnd(SnEvent snEvent)
+	private void OnSnEvent(SnEvent snEvent)
 	{
+		if (snEvent.mType != SnEventType.END) return;
 		Debug.Log("Sound stopped: " + snEvent.mClip.name + " SnEvent " + snEvent.mType.ToString() + " " + mCurrentScreen + " - " + mTutorialArray.Length);
 		// Moves on only when the current screen's own voice-over has ended and more screens
 		// follow. On the last screen the voice-over is played again.
@@ -266,7 +267,7 @@ public class UiTutorialDB : UiInterface
 	{
 		// While the Home menu or a system message is up, media stays stopped and the dialog hidden
 		// every frame. Afterwards the current screen replays from its start.
-		if (WiiFrameUpdate.pOnHomeMenu || WiiFrameUpdate.pWiiMessage != WiiMessage.NONE)
+		if (WiiFrameUpdate.pOnHomeMenu || WiiFrameUpdate.pWiiMessage != WiiMessage.NO_ERROR)
 		{
 			StopCurrentScreen();
 			mInterrupted = true;

@@ -19,6 +19,13 @@ public enum AvAvatarState
 	BUILDING,
 	TASKREWARD,
 	SPIN,
+	DONE,
+	FNTS_IDLE,
+	GLIDING,
+	RIDING_REAR,
+	STARTING_SLIDE,
+	IN_TUTORIAL,
+	LIMBO,
 };
 public enum AvAvatarSubState
 {
@@ -29,4 +36,6 @@ public enum AvAvatarSubState
     SCUBA,
     ATTACK,
     MANTARAY,
+    NONE,
+    UNDERWATER,
 }

@@ -2,7 +2,11 @@ public enum GameMode
 {
 	NONE = 0,
 	DRILL,
-	STORY
+	STORY,
+	Wii,
+	FREE_PLAY,
+	PLAY3DGAME,
+	eOnline,
 };
 
 public enum GameID
@@ -21,4 +25,5 @@ public enum GameID
 	RUBBLE_TROUBLE,
 	SCUBA_HUB,
 	TREE_HOUSE,
+	Balance,
 };

@@ -14,6 +14,8 @@ public enum WiiState
 	FATALERROR,
 	WIIMOTEERROR,
 	NANDERROR,
+	SAVE_NOTICE,
+	TakingBackup,
 };
 
 public enum WiiNVState

@@ -85,8 +85,8 @@ namespace UnityEngine
 			{
 				Driver.Message(this, "Awake");
 				if (this is Behaviour b && b.mEnabled && !mDestroyed) Driver.Message(this, "OnEnable");
+				Driver.mNewComponents.Add(this);
 			}
-			Driver.mNewComponents.Add(this);
 		}
 
 		/// <summary>Ends the component: OnDisable and OnDestroy when it was woken.</summary>

@@ -1,7 +1,7 @@
-// Plain stand-in for the engine: a screen-space GUI element.
+// Plain stand-in for the engine: a screen-space GUI element; nothing is drawn.
 namespace UnityEngine
 {
-	/// <summary>A screen-space GUI element.</summary>
+	/// <summary>A screen-space GUI element; nothing is drawn.</summary>
 	public class GUIElement : Behaviour
 	{
 	}

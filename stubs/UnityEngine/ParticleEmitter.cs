@@ -1,8 +1,10 @@
-// Plain stand-in for the engine: a particle emitter; nothing is drawn.
+// Plain stand-in for the engine: a particle emitter; no particles are made.
 namespace UnityEngine
 {
-	/// <summary>A particle emitter; nothing is drawn.</summary>
+	/// <summary>A particle emitter; no particles are made.</summary>
 	public class ParticleEmitter : Component
 	{
+		/// <summary>Whether it would be emitting.</summary>
+		public bool emit = true;
 	}
 }

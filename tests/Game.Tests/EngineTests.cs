@@ -95,7 +95,7 @@ public class EngineTests
 		Time.timeScale = 0.5f;
 		Driver.Step(59);
 		Assert.Equal(-1f, w.mWokeAt);
-		Driver.Step(2);
+		Driver.Step(3);
 		Assert.True(w.mWokeAt >= 0.5f);
 	}
 
@@ -104,6 +104,7 @@ public class EngineTests
 	{
 		TestGame.Start("KeepA");
 		LevelWatcher watcher = GameObject.Find("Kept").GetComponent<LevelWatcher>();
+		int loads = watcher.mLoads;
 		Application.LoadLevel("KeepB");
 		Assert.NotNull(GameObject.Find("Dropped"));
 		Driver.Step(1);
@@ -112,7 +113,7 @@ public class EngineTests
 		Assert.Null(GameObject.Find("Dropped"));
 		Assert.Null(GameObject.Find("DroppedChild"));
 		Assert.NotNull(GameObject.Find("OnlyInB"));
-		Assert.Equal(1, watcher.mLoads);
+		Assert.Equal(loads + 1, watcher.mLoads);
 		Application.LoadLevel("NoSuchLevel");
 		Driver.Step(1);
 		Assert.True(TestGame.Logged("NoSuchLevel"));

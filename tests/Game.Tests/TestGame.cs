@@ -20,9 +20,13 @@ public static class TestGame
 		{
 			string dir = AppContext.BaseDirectory;
 			while (dir != null && !File.Exists(Path.Combine(dir, "Game.csproj"))) dir = Path.GetDirectoryName(dir);
+			// Built outside the tree (--artifacts-path), the search starts again from this source file.
+			for (dir = dir ?? SourceDir(); dir != null && !File.Exists(Path.Combine(dir, "Game.csproj")); ) dir = Path.GetDirectoryName(dir);
 			return dir;
 		}
 	}
+
+	private static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string inPath = "") { return Path.GetDirectoryName(inPath); }
 
 	/// <summary>A new run with an empty save folder; loads the level if one is named.</summary>
 	public static string Start(string inLevel, string inRoot = null)
