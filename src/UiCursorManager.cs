@@ -26,6 +26,12 @@ public class UiCursorManager : UiInterface
 
 	public override void Awake()
 	{
+		// A level that holds a cursor manager while one is kept from an earlier level keeps the old one.
+		if (mInstance != null && mInstance != this)
+		{
+			Destroy(gameObject);
+			return;
+		}
 		base.Awake();
 		mInstance = this;
 		DontDestroyOnLoad(gameObject);

@@ -17,7 +17,7 @@ public class UiInterface : MonoBehaviour
 	/// <summary>Where the screen's items are placed from.</summary>
 	public Vector2 _Pos;
 	public bool _Visible = true;
-	/// <summary>A disabled screen is drawn but takes no pointer.</summary>
+	/// <summary>A disabled screen is drawn but its items take no pointer (its menus have their own switch).</summary>
 	public bool _Disabled;
 	public int _Priority;
 
@@ -218,7 +218,7 @@ public class UiInterface : MonoBehaviour
 		int depth = int.MaxValue;
 		foreach (UiInterface ui in FindObjectsOfType(typeof(UiInterface)))
 		{
-			if (ui._Priority >= depth || !ui.enabled || !ui._Visible || ui._Disabled || !ui.mInteractive
+			if (ui._Priority >= depth || !ui.enabled || !ui._Visible || !ui.mInteractive
 				|| (mExclusive != null && mExclusive != ui))
 				continue;
 			UiItem item = ui.ItemAt(point);
@@ -231,7 +231,7 @@ public class UiInterface : MonoBehaviour
 		return found;
 	}
 
-	/// <summary>The front-most item of the screen or of its menus at the point.</summary>
+	/// <summary>The front-most item of the screen's menus, or of the screen unless it is disabled, at the point.</summary>
 	private UiItem ItemAt(Vector2 inPoint)
 	{
 		if (mSize.x > 0f && !new Rect(_Pos.x, _Pos.y, mSize.x, mSize.y).Contains(inPoint))
@@ -242,7 +242,7 @@ public class UiInterface : MonoBehaviour
 			if (item != null)
 				return item;
 		}
-		return UiItem.ItemAt(mItems, inPoint);
+		return _Disabled ? null : UiItem.ItemAt(mItems, inPoint);
 	}
 
 	/// <summary>Whether the item lies at least partly inside the screen's size, if it has one.</summary>

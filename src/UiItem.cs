@@ -257,6 +257,8 @@ public class UiItem
 	{
 		if (mState == UiItemState.NORMAL)
 			mState = UiItemState.HIGHLIGHT;
+		if (mToolTipClip != null)
+			SnChannel.Play(mToolTipClip, mToolTipPool, mToolTipPriority, false);
 	}
 
 	/// <summary>The pointer left the item.</summary>

@@ -8,8 +8,8 @@ using UnityEngine;
 /// </summary>
 public static class UnlockTables
 {
-	private static TextAsset	mAsset	= null;
-	private static UtTable		mTable	= null;
+	private static bool		mRead	= false;
+	private static UtTable	mTable	= null;
 
 	/// <summary>
 	/// Whether an asset of that kind unlocks at a level above inBefore and up to inAfter.
@@ -42,16 +42,15 @@ public static class UnlockTables
 	}
 
 	/// <summary>
-	/// The table, read again whenever Resources hands out another asset (as after a new start).
+	/// The table, read on first use.
 	/// </summary>
 	private static UtTable GetTable()
 	{
-		TextAsset asset = Resources.Load("UnlockTables", typeof(TextAsset)) as TextAsset;
-		if (asset != mAsset)
+		if (!mRead)
 		{
-			mAsset = asset;
-			mTable = null;
+			mRead = true;
 			Dictionary<string, UtTable> tables = new Dictionary<string, UtTable>();
+			TextAsset asset = Resources.Load("UnlockTables", typeof(TextAsset)) as TextAsset;
 			if (asset != null)
 				UtDataIO.TableCollectionResAssign(asset.bytes, tables);
 			if (!tables.TryGetValue("tnUnlockLevels", out mTable))

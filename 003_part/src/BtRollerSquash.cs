@@ -2047,7 +2047,7 @@ public class BtRollerSquash : RollerSquash
 		mfTimeCounterOnAnswerTrigger = 999;
 		HideandStopTimer();
 		
-		mCurrentAnswerGroup.BroadcastMessage("SetWalkSpeed", 0.0, SendMessageOptions.DontRequireReceiver);
+		mCurrentAnswerGroup.BroadcastMessage("SetWalkSpeed", 0.0f, SendMessageOptions.DontRequireReceiver);
 		string goalName = mCurrentAnswerGroup.name + _GoalItemName;
 			  
 	    GameObject go = GameObject.Find(goalName) as GameObject;

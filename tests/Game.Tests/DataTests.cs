@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -12,6 +15,18 @@ public class DataTests
 		Dictionary<string, UtTable> tables = new Dictionary<string, UtTable>();
 		UtDataIO.TableCollectionResAssign(((TextAsset)Resources.Load("DataTables", typeof(TextAsset))).bytes, tables);
 		return tables;
+	}
+
+	[Fact]
+	public void CreditsScrollShowsTheCreditsTableLines()
+	{
+		// The test level with the repository's own credits table.
+		TestGame.Start(null);
+		Driver.Setup(Path.Combine(TestGame.pData, "Levels"), Path.Combine(TestGame.pRepo, "Resources"), Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N")));
+		Driver.LoadLevel("DataCredits");
+		Driver.Run(12f);
+		string[] lines = Driver.pScreen.Where(d => d.mKind == "Label").Select(d => d.mText).ToArray();
+		Assert.Equal(new[] { "Credits", "Producer", "A. Producer", "Programming", "A. Programmer", "B. Programmer" }, lines);
 	}
 
 	[Fact]
@@ -83,5 +98,30 @@ public class DataTests
 		Assert.True(UnlockTables.IsNewAssetUnlocked("House", 19, 20));
 		Assert.False(UnlockTables.IsNewAssetUnlocked("House", 20, 39));
 		Assert.True(UnlockTables.IsNewAssetUnlocked("Avatar", 10, 15));
+	}
+
+	[Fact]
+	public void IdleHelpVoicesPlayInTurnAfterTheIdleTime()
+	{
+		TestGame.Start(null);
+		CoIdleManager idle = (CoIdleManager)new GameObject("Idle").AddComponent(typeof(CoIdleManager));
+		idle._IdleTime = 2f;
+		idle._VOs = new AudioClip[] { (AudioClip)Resources.Load("VoHelpA", typeof(AudioClip)), (AudioClip)Resources.Load("VoHelpB", typeof(AudioClip)) };
+		AudioSource voice = SnChannel.FindChannel("VO_Pool", "VOChannel").pAudioSource;
+
+		Driver.Run(3f);
+		Assert.Null(voice.clip);			// idles not started
+		idle.StartIdles();
+		Driver.Run(1.5f);
+		idle.ResetIdles();				// the player did something
+		Driver.Run(1.5f);
+		Assert.Null(voice.clip);
+		Driver.Run(0.6f);
+		Assert.Equal("VoHelpA", voice.clip.name);
+		Driver.Run(2f);
+		Assert.Equal("VoHelpB", voice.clip.name);
+		idle.StopIdles();
+		Driver.Run(2f);
+		Assert.Equal("VoHelpB", voice.clip.name);
 	}
 }

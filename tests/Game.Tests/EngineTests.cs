@@ -140,4 +140,23 @@ public class EngineTests
 		Assert.False(copy);
 		Assert.True(linked == null);
 	}
+
+	[Fact]
+	public void RemoteButtonReadsDownOnlyInTheFrameItWentDown()
+	{
+		TestGame.Start(null);
+		Driver.SetButton("HOME", true);
+		Driver.Step(1);
+		WiiMote.GetWiiRemoteInput();
+		Assert.True(WiiMote.WiiRemoteCheckForHomeButton());
+		Driver.Step(1);
+		WiiMote.GetWiiRemoteInput();
+		Assert.False(WiiMote.WiiRemoteCheckForHomeButton());
+		Driver.SetButton("HOME", false);
+		Driver.SetPointer(10f, 20f);
+		Driver.SetPointerButton(true);
+		Driver.Step(1);
+		Assert.True(Input.GetMouseButtonDown(0));
+		Assert.Equal(460f, Input.mousePosition.y);
+	}
 }
