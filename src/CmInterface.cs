@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -25,11 +26,20 @@ public class CmInterface
 	
 	/// <summary>
 	/// Starts loading the lesson's content file; inCallback is sent to inGameObject once it is in.
+	/// The file comes in on a later frame, as a download does, so the game can set up for the round
+	/// (GetMinQuestionsPerRound) before it is called back.
 	/// </summary>
 	public void InitCM(GameObject inGameObject, string inCallback)
 	{
 		mGameObject = inGameObject;
 		mInitCallback = inCallback;
+		MonoBehaviour host = (MonoBehaviour)inGameObject.GetComponent(typeof(MonoBehaviour));
+		host.StartCoroutine(LoadContentBundle());
+	}
+	
+	private IEnumerator LoadContentBundle()
+	{
+		yield return null;
 		RsResourceManager.Load("RS_CONTENT/Assets/" + CmLessonData.pAssetBundleName, new RsResourceEventHandler(ContentBundleReady));
 	}
 	
