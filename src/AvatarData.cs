@@ -275,56 +275,65 @@ public class AvatarData
 
 		foreach (AvatarDataPart part in mInstance.Part)
 		{
-			if (part == null)
+			if (part != null)
 			{
-				continue;
+				ApplyPart(inAvatar, part, true, null, null);
 			}
+		}
+	}
 
-			// The part's geometry sits under its bone named after the part type.
-			Transform geo = FindInstance(inAvatar.transform, part.PartType);
-			if (geo != null && part.Geometries != null && part.Geometries.Length > 0)
-			{
-				ApplyAvatarGeometry(inAvatar, part.Geometries[0], BonePath(inAvatar.transform, geo.parent), part.PartType, true, null, null);
-				geo = FindInstance(inAvatar.transform, part.PartType);
-			}
+	/// <summary>
+	/// Puts one part of a record on the avatar: its geometry under its bone, its textures and offsets
+	/// on the materials. The skin becomes the texture that the layered shaders share only on an avatar
+	/// drawn with those layers; one drawn without them gets the shader and its own skin texture on the
+	/// part's new geometry (see ApplyAvatarGeometry).
+	/// </summary>
+	public static void ApplyPart(GameObject inAvatar, AvatarDataPart inPart, bool inShaderLayers, Shader inShader, Texture inSkin)
+	{
+		// The part's geometry sits under its bone named after the part type.
+		Transform geo = FindInstance(inAvatar.transform, inPart.PartType);
+		if (geo != null && inPart.Geometries != null && inPart.Geometries.Length > 0)
+		{
+			ApplyAvatarGeometry(inAvatar, inPart.Geometries[0], BonePath(inAvatar.transform, geo.parent), inPart.PartType, inShaderLayers, inShader, inSkin);
+			geo = FindInstance(inAvatar.transform, inPart.PartType);
+		}
 
-			switch (part.PartType)
+		switch (inPart.PartType)
+		{
+		case "Skin":
+			Texture skin = LoadTexture(inPart.Textures, 0);
+			if (skin != null && inShaderLayers)
 			{
-			case "Skin":
-				Texture skin = LoadTexture(part.Textures, 0);
-				if (skin != null)
+				Shader.SetGlobalTexture(SKIN_TEXTURE, skin);
+				AvAvatarProperties prop = (AvAvatarProperties)inAvatar.GetComponent(typeof(AvAvatarProperties));
+				if (prop != null)
 				{
-					Shader.SetGlobalTexture(SKIN_TEXTURE, skin);
-					AvAvatarProperties prop = (AvAvatarProperties)inAvatar.GetComponent(typeof(AvAvatarProperties));
-					if (prop != null)
-					{
-						prop._DefaultSkin = skin;
-					}
+					prop._DefaultSkin = skin;
 				}
-				break;
-
-			// The eyes and the mouth are layers of the head's material.
-			case "Eyes":
-				SetHeadLayer(inAvatar, 0, LoadTexture(part.Textures, 0));
-				break;
-
-			case "Mouth":
-				SetHeadLayer(inAvatar, 1, LoadTexture(part.Textures, 1));
-				break;
-
-			default:
-				Vector3[] offsets = null;
-				if (part.Offsets != null)
-				{
-					offsets = new Vector3[part.Offsets.Length];
-					for (int i = 0; i < offsets.Length; i++)
-					{
-						offsets[i] = new Vector3(part.Offsets[i].X, part.Offsets[i].Y, part.Offsets[i].Z);
-					}
-				}
-				ApplyStyle(geo, LoadTexture(part.Textures, 0), offsets);
-				break;
 			}
+			break;
+
+		// The eyes and the mouth are layers of the head's material.
+		case "Eyes":
+			SetHeadLayer(inAvatar, 0, LoadTexture(inPart.Textures, 0));
+			break;
+
+		case "Mouth":
+			SetHeadLayer(inAvatar, 1, LoadTexture(inPart.Textures, 1));
+			break;
+
+		default:
+			Vector3[] offsets = null;
+			if (inPart.Offsets != null)
+			{
+				offsets = new Vector3[inPart.Offsets.Length];
+				for (int i = 0; i < offsets.Length; i++)
+				{
+					offsets[i] = new Vector3(inPart.Offsets[i].X, inPart.Offsets[i].Y, inPart.Offsets[i].Z);
+				}
+			}
+			ApplyStyle(geo, LoadTexture(inPart.Textures, 0), offsets);
+			break;
 		}
 	}
 

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The second half of FashionShowMain (003_part/src/FashionShowMain.cs): the sand dollar icon states.
+/// The second half of FashionShowMain (003_part/src/FashionShowMain.cs): the sand dollar icon states
+/// and the putting of one avatar part on an avatar.
 /// </summary>
 public partial class FashionShowMain
 {
@@ -13,5 +14,15 @@ public partial class FashionShowMain
 	{
 		NORMAL = 0,
 		NON_MT,
+	}
+
+	/// <summary>
+	/// Puts one part of an avatar record on the avatar object: its geometry under its bone and its
+	/// textures on the materials. An avatar drawn without the shader layers (an opponent) gets the
+	/// shader and its own skin texture on the part; the player's avatar shares the global skin.
+	/// </summary>
+	private void UpdateAvatarPart(GameObject inAvatar, AvatarDataPart inPart, Shader inShader, Texture inSkinTexture, bool inShaderLayers)
+	{
+		AvatarData.ApplyPart(inAvatar, inPart, inShaderLayers, inShader, inSkinTexture);
 	}
 }

@@ -10,7 +10,7 @@ public class HouseItemData : CoBundleItemData
 	/// <summary>
 	/// This is static, so setting it unlocks every house item at once.
 	/// </summary>
-	public static bool		_UnlockAll		= false;
+	public static bool		_UnlockAll		{ get { return CoBundleLoader._ForceUnlockAll; } set { CoBundleLoader._ForceUnlockAll = value; } }
 	
 	/// <summary>
 	/// An item stays locked until gold reaches _UnlockLevel. For example, level 50 unlocks at 50

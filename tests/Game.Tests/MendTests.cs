@@ -3,29 +3,27 @@ using Xunit;
 
 public class MendTests
 {
-	private static void Near(Vector3 inExpected, Vector3 inActual)
+	private static void Tap(string inButton)
 	{
-		Assert.True((inExpected - inActual).magnitude < 0.15f, "expected " + inExpected + ", got " + inActual.ToString("F3"));
+		Driver.SetButton(inButton, true);
+		Driver.Step(1);
+		Driver.SetButton(inButton, false);
+		Driver.Step(2);
 	}
 
 	[Fact]
-	public void TheAvatarCameraFollowsAtItsOffsetWithNothingInTheWayAndLooksHigherWhileGliding()
+	public void PlusPausesUnderTheFlagThatTheGameReadsAndPlusAgainResumes()
 	{
-		TestGame.Start("MendAvatarCam");
-		AvAvatar.pState = AvAvatarState.IDLE;
-		Transform avatar = GameObject.Find("PfAvatar").transform;
-		Transform cam = GameObject.Find("AvatarCamera").transform;
-		Driver.Step(1);
-		// The collision check finds no collider between the focus and the camera: it stays at its offset.
-		Assert.Same(cam.gameObject, AvAvatar.pAvatarCam);
-		Near(new Vector3(0f, 2f, -4f), cam.position);
-		Near(new Vector3(0f, -1f, 4f).normalized, cam.forward);
-		avatar.position = new Vector3(10f, 0f, 0f);
-		Driver.Run(3f);
-		Near(new Vector3(10f, 2f, -4f), cam.position);
-		// Gliding is one of the airborne states: the camera looks at the secondary focus height.
-		AvAvatar.pState = AvAvatarState.GLIDING;
-		Driver.Run(3f);
-		Near(new Vector3(0f, 1f, 4f).normalized, cam.forward);
+		TestGame.Start("MendPause");
+		Driver.Run(1f);
+		Tap("PLUS");
+		// The pause menu sets the flag that WiiFrameUpdate.pIsGamePaused reads: the game is paused.
+		Assert.True(WiiFrameUpdate.pIsGamePaused);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Contains(Driver.pScreen, d => d.mText == "Resume");
+		Tap("PLUS");
+		Assert.False(WiiFrameUpdate.pIsGamePaused);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.DoesNotContain(Driver.pScreen, d => d.mText == "Resume");
 	}
 }

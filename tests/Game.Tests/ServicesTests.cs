@@ -23,22 +23,17 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void AJudgesVoiceEndReachesTheObjectThatPlayedIt()
+	public void ATutorialVoiceEndMovesItsDialogToTheNextScreen()
 	{
-		TestGame.Start(null);
-		GameObject judge = new GameObject("Judge");
-		SvcSoundLog log = judge.AddComponent<SvcSoundLog>();
-		JudgeReactions reactions = new JudgeReactions();
-		reactions._VO_Positive = Clip("Bravo:1");
-		reactions._Emoticon_Positive = new GameObject("Smile");
-		reactions.PlayJudgeFeedback(70f, Vector3.zero, Quaternion.identity, judge);
-		Assert.True(SnChannel.FindChannel("VO_Pool", "VOChannel").pIsPlaying);
+		TestGame.Start("SvcTutorial");
+		UiTutorialDB tutorial = GameObject.Find("PfUiTutorialDB").GetComponent<UiTutorialDB>();
+		tutorial.PlayTutorial(TutorialType.GeneralNavigation, GameObject.Find("Dancer"));
 		Driver.Run(0.9f);
-		Assert.Equal("PLAY:Bravo", log.pTrace);
+		Assert.Equal("Point", tutorial.FindItem("TxtTitle").GetText());
+		Assert.Equal("TutPointVO", SnChannel.FindChannel("VO_Pool", "VOChannel").pAudioSource.clip.name);
 		Driver.Run(0.2f);
-		Assert.Equal("PLAY:Bravo END:Bravo END_QUEUE:Bravo", log.pTrace);
-		Assert.True(log.mEvents[1].mClip == reactions.pCurrentJudgeVO);
-		Assert.Equal("VO_Pool", log.mEvents[1].mPool);
+		Assert.Equal("Press", tutorial.FindItem("TxtTitle").GetText());
+		Assert.Equal("TutPressVO", SnChannel.FindChannel("VO_Pool", "VOChannel").pAudioSource.clip.name);
 	}
 
 	[Fact]
@@ -67,15 +62,47 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void APersistentValueOutlivesAConsoleRestartUntilClearAll()
+	public void ALevelChangeGoesThroughTheLoadingScreenAndLoadTransition()
 	{
-		TestGame.Start(null);
-		PersistInt slot = new PersistInt("Svc_mSlot", -1);
-		slot.pValue = 2;
-		WiiOS.Restart(0);
-		Driver.Step(2);
-		Assert.Equal(2, (int)new PersistInt("Svc_mSlot", -1));
-		WiiPersistentTypes.ClearAll();
-		Assert.Equal(-1, (int)slot);
+		TestGame.Start("SvcFrom");
+		RsResourceManager.LoadLevel("SvcTo");
+		Driver.Run(0.4f);
+		Assert.Equal("SvcFrom", Application.loadedLevelName);
+		Assert.True(WiiLoadingScreen.pActive);
+		Driver.Run(0.3f);
+		Assert.True(TestGame.Logged("Level loaded: LoadTransition"));
+		Assert.Equal("SvcTo", Application.loadedLevelName);
+		Assert.Equal("SvcFrom", RsResourceManager.pLastLevel);
+		// The new screen takes the loading screen down: it fades in and goes.
+		Driver.Run(1f);
+		Assert.False(WiiLoadingScreen.pActive);
+		Assert.Equal(1f, SnChannel.pGlobalVolume);
+	}
+
+	[Fact]
+	public void APersistentValueOutlivesAConsoleRestartAndTheResetButtonClearsIt()
+	{
+		string firstLevel = Driver.pFirstLevel;
+		try
+		{
+			TestGame.Start(null);
+			Driver.pFirstLevel = "SvcConsole";
+			Driver.LoadLevel("SvcConsole");
+			Driver.Run(0.5f);
+			WiiFrameUpdate.pSlotIndex = 2;
+			WiiOS.Restart(0);
+			Driver.Run(0.5f);
+			Assert.Equal(2, WiiFrameUpdate.pSlotIndex);
+			Driver.SetResetButton(true);
+			Driver.Step(2);
+			Driver.SetResetButton(false);
+			Driver.Run(0.5f);
+			Assert.Equal(2, Driver.pLog.Count(l => l.Contains("The console restarts the game.")));
+			Assert.Equal(-1, WiiFrameUpdate.pSlotIndex);
+		}
+		finally
+		{
+			Driver.pFirstLevel = firstLevel;
+		}
 	}
 }
