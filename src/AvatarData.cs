@@ -18,12 +18,6 @@ public class AvatarData
 	private const string EMPTY = "__EMPTY__";
 
 	/// <summary>
-	/// The bundles that hold the avatar's geometry and textures; a name in the record is
-	/// "bundle/asset" under it.
-	/// </summary>
-	private const string BUNDLE_ROOT = "RS_SHARED/";
-
-	/// <summary>
 	/// The skin: the global texture that the primary avatar's layered shaders share, or a material's
 	/// own for an avatar drawn without those layers.
 	/// </summary>
@@ -369,7 +363,7 @@ public class AvatarData
 			return;
 		}
 
-		GameObject prefab = RsResourceManager.LoadAssetFromBundle(BUNDLE_ROOT + inGeoName) as GameObject;
+		GameObject prefab = Resources.Load(AvPart.BUNDLE_FOLDER + AvPart.AssetPath(inGeoName), typeof(GameObject)) as GameObject;
 		if (prefab == null)
 		{
 			Debug.LogError("AvatarData: no geometry " + inGeoName);
@@ -397,6 +391,15 @@ public class AvatarData
 				}
 			}
 		}
+	}
+
+	/// <summary>
+	/// Puts a style on the part's geometry instance of the avatar being dressed: its texture and
+	/// offsets on the instance's materials.
+	/// </summary>
+	public static void ApplyAvatarStyle(AvAvatarCreator inAvatar, string inPartType, Texture[] inTextures, Vector3[] inOffsets, Transform inGeo)
+	{
+		ApplyStyle(inGeo, (inTextures != null && inTextures.Length > 0) ? inTextures[0] : null, inOffsets);
 	}
 
 	/// <summary>
@@ -448,7 +451,7 @@ public class AvatarData
 			return null;
 		}
 
-		return RsResourceManager.LoadAssetFromBundle(BUNDLE_ROOT + inNames[inIdx]) as Texture;
+		return Resources.Load(AvPart.BUNDLE_FOLDER + AvPart.AssetPath(inNames[inIdx]), typeof(Texture)) as Texture;
 	}
 
 	/// <summary>

@@ -61,7 +61,7 @@ public static class RsResourceManager
 
 	/// <summary>
 	/// Restarts the console, keeping inLevel to come back to. The frames, frame time and position
-	/// are the console's picture while it restarts, which the console draws itself.
+	/// are for a picture shown while the console restarts; the console here takes no picture.
 	/// </summary>
 	public static void AppReset(string inLevel, int inFrameTime, Vector2 inPosition, string[] inFrames)
 	{
