@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -70,5 +72,85 @@ public class GamesTests
 		{
 			CoBundleLoader._ForceUnlockAll = false;
 		}
+	}
+
+	private static void Click(float inX, float inY)
+	{
+		Driver.SetPointer(inX, inY);
+		Driver.SetPointerButton(true);
+		Driver.Step(1);
+		Driver.SetPointerButton(false);
+		Driver.Step(1);
+	}
+
+	/// <summary>Starts the roller quiz and picks the lesson packet at that row of the lesson menu.</summary>
+	private static BtRollerSquash StartBubbleQuiz(int inRow)
+	{
+		UiInterface.mClickProcessedFrame = -1;
+		AvAvatar.pObject = null;
+		TestGame.Start("GamesBubble");
+		Driver.Step(2);
+		Click(250, 110 + 30 * inRow);
+		Driver.Step(3);
+		return GameObject.Find("PfBtGame").GetComponent<BtRollerSquash>();
+	}
+
+	/// <summary>The four answer items of the question shown, by the text written on them.</summary>
+	private static Dictionary<string, BtAnswerItem> Answers()
+	{
+		Dictionary<string, BtAnswerItem> answers = new Dictionary<string, BtAnswerItem>();
+		for (int i = 1; i <= 4; i++)
+		{
+			GameObject item = GameObject.Find("GamesBubbleGroup/Answers/PfAnswer" + i);
+			answers[item.renderer.sharedMaterial.mainTexture.name] = item.GetComponent<BtAnswerItem>();
+		}
+		return answers;
+	}
+
+	private static void RollBallInto(Component inItem)
+	{
+		inItem.SendMessage("OnTriggerEnter", GameObject.Find("RollerSquashBall").GetComponent<Collider>());
+	}
+
+	[Fact]
+	public void TheLessonsQuestionAndAnswersComeFromItsContentFileAndTheRightAnswerFinishesTheQuestion()
+	{
+		StartBubbleQuiz(0);
+		UiToolbarHUD hud = GameObject.Find("PfHUD").GetComponent<UiToolbarHUD>();
+		Assert.Equal("GamesSums", CmLessonData.pLessonID);
+		// The first question drawn of the content table tnGamesSums: its text, its right answer and
+		// three of its distractors on the four answer items.
+		string question = hud.FindItem("TxtQuestion").GetText();
+		Dictionary<string, BtAnswerItem> answers = Answers();
+		string right = question == "1 + 1" ? "2" : "4";
+		string[] distractors = question == "1 + 1" ? new[] { "3", "4", "5", "6" } : new[] { "5", "6", "7" };
+		Assert.Contains(question, new[] { "1 + 1", "2 + 2" });
+		Assert.True(answers[right].mbIsCorrectAnswer);
+		Assert.Equal(3, answers.Keys.Count(a => distractors.Contains(a) && !answers[a].mbIsCorrectAnswer));
+
+		RollBallInto(answers[right]);
+		UiRoundIndicator meter = GameObject.Find("PfRoundIndicator").GetComponent<UiRoundIndicator>();
+		Assert.Equal(RoundStatus.FINISHED, meter.GetRoundStatus(0));
+		Assert.Equal("50", hud.FindItem("ScoreBkg").FindChildItemAt(2).GetText());
+		// Only the first answer of a question counts.
+		RollBallInto(answers.Values.First(a => !a.mbIsCorrectAnswer));
+		Assert.Equal(RoundStatus.FINISHED, meter.GetRoundStatus(0));
+	}
+
+	[Fact]
+	public void ALockedPacketStartsNothingAndAWrongAnswerFailsTheQuestionAndCostsHealth()
+	{
+		BtRollerSquash game = StartBubbleQuiz(1);
+		Assert.False(GameObject.Find("PfUiLesson").GetComponent<UiLesson>().FindItem("LoadMenu").IsVisible());
+		Assert.Null(GameObject.Find("GamesBubbleGroup"));
+		Click(250, 110);
+		Driver.Step(3);
+
+		RollBallInto(Answers().Values.First(a => !a.mbIsCorrectAnswer));
+		UiRoundIndicator meter = GameObject.Find("PfRoundIndicator").GetComponent<UiRoundIndicator>();
+		Assert.Equal(RoundStatus.FAILED, meter.GetRoundStatus(0));
+		UiItem health = GameObject.Find("PfHUD").GetComponent<UiToolbarHUD>().FindItem("AniHealth");
+		Assert.Equal(2, Enumerable.Range(0, 3).Count(i => health.FindChildItemAt(i).IsVisible()));
+		Assert.True(game.mAnsReached);
 	}
 }

@@ -72,6 +72,27 @@ public class SaveTests
 	}
 
 	[Fact]
+	public void DancerWearsTheSavedAvatar()
+	{
+		TestGame.Start(null);
+		WsWebService.InitGameSaveData();
+		AvatarData.Init();
+		AvatarData.SetGeometry("Top", "SaveTops/Shirt", 0);
+		AvatarData.SetStyleTexture("Top", "SaveTops/ShirtRed", 0);
+		AvatarData.SetStyleTexture("Eyes", "SaveFace/EyesBlue", 0);
+		AvatarData.SetStyleOffset("Head", new Vector3(0.25f, 0.5f, 0f), 0);
+		Driver.LoadLevel("SaveDancer");
+		Driver.Step(2);
+
+		Transform top = GameObject.Find("PfAvatar").transform.Find("Legs/Root_J/Top");
+		Assert.Equal("ShirtCloth (Instance)", top.renderer.material.name);
+		Assert.Equal("RS_SHARED/SaveTops/ShirtRed", top.renderer.material.mainTexture.name);
+		Material face = GameObject.Find("PfAvatar").transform.Find("Legs/Root_J/Head").renderer.material;
+		Assert.Equal("RS_SHARED/SaveFace/EyesBlue", face.GetTexture("_MainTex2").name);
+		Assert.Equal(0.5f, face.GetTextureOffset("_MainTex2").y);
+	}
+
+	[Fact]
 	public void StoreCatalogueReachesTheObjectThatAsked()
 	{
 		TestGame.Start(null, TestGame.pRepo);
