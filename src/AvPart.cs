@@ -490,13 +490,22 @@ public class AvPart
 	/// </summary>
 	public bool SwapMesh(Transform inPartInstance, Geometry inGeometry)
 	{
-		if (inGeometry._Prefab == null)
+		return SwapMesh(inPartInstance, inGeometry._Prefab);
+	}
+
+	/// <summary>
+	/// Puts the prefab's mesh and materials on the part instance; false when either has no mesh to
+	/// swap.
+	/// </summary>
+	public static bool SwapMesh(Transform inPartInstance, GameObject inPrefab)
+	{
+		if (inPrefab == null)
 		{
 			return false;
 		}
 
 		SkinnedMeshRenderer skin = (SkinnedMeshRenderer)inPartInstance.GetComponent(typeof(SkinnedMeshRenderer));
-		SkinnedMeshRenderer newSkin = (SkinnedMeshRenderer)inGeometry._Prefab.GetComponent(typeof(SkinnedMeshRenderer));
+		SkinnedMeshRenderer newSkin = (SkinnedMeshRenderer)inPrefab.GetComponent(typeof(SkinnedMeshRenderer));
 		if (skin != null && newSkin != null)
 		{
 			skin.sharedMesh = newSkin.sharedMesh;
@@ -505,11 +514,11 @@ public class AvPart
 		}
 
 		MeshFilter filter = (MeshFilter)inPartInstance.GetComponent(typeof(MeshFilter));
-		MeshFilter newFilter = (MeshFilter)inGeometry._Prefab.GetComponent(typeof(MeshFilter));
-		if (filter != null && newFilter != null && inPartInstance.renderer != null && inGeometry._Prefab.renderer != null)
+		MeshFilter newFilter = (MeshFilter)inPrefab.GetComponent(typeof(MeshFilter));
+		if (filter != null && newFilter != null && inPartInstance.renderer != null && inPrefab.renderer != null)
 		{
 			filter.sharedMesh = newFilter.sharedMesh;
-			inPartInstance.renderer.sharedMaterials = inGeometry._Prefab.renderer.sharedMaterials;
+			inPartInstance.renderer.sharedMaterials = inPrefab.renderer.sharedMaterials;
 			return true;
 		}
 		return false;

@@ -333,7 +333,8 @@ public class AvatarData
 
 	/// <summary>
 	/// Swaps the part's geometry under the bone (a path from the avatar, "" for the avatar itself):
-	/// the instance named after the part type goes, and the named geometry comes in its place. "NULL"
+	/// the instance named after the part type takes the named geometry's mesh and materials (or, with
+	/// no mesh to swap, the geometry comes in its place). "NULL"
 	/// takes the part off; "__EMPTY__" leaves it. An avatar drawn without the shader layers gets the
 	/// shader and its own skin texture on the new geometry.
 	/// </summary>
@@ -352,14 +353,13 @@ public class AvatarData
 		}
 
 		Transform old = bone.Find(inPartType);
-		if (old != null)
-		{
-			old.parent = null;
-			UnityEngine.Object.Destroy(old.gameObject);
-		}
-
 		if (inGeoName.Equals("NULL", StringComparison.OrdinalIgnoreCase))
 		{
+			if (old != null)
+			{
+				old.parent = null;
+				UnityEngine.Object.Destroy(old.gameObject);
+			}
 			return;
 		}
 
@@ -370,12 +370,27 @@ public class AvatarData
 			return;
 		}
 
-		GameObject geo = (GameObject)UnityEngine.Object.Instantiate(prefab);
-		geo.name = inPartType;
-		geo.transform.parent = bone;
-		geo.transform.localPosition = Vector3.zero;
-		geo.transform.localEulerAngles = Vector3.zero;
-		geo.transform.localScale = Vector3.one;
+		// A part instance can hold the bones of the parts below it (the top holds the head), so a
+		// part worn already keeps its instance and takes the new mesh and materials, as the menus do.
+		GameObject geo;
+		if (old != null && AvPart.SwapMesh(old, prefab))
+		{
+			geo = old.gameObject;
+		}
+		else
+		{
+			if (old != null)
+			{
+				old.parent = null;
+				UnityEngine.Object.Destroy(old.gameObject);
+			}
+			geo = (GameObject)UnityEngine.Object.Instantiate(prefab);
+			geo.name = inPartType;
+			geo.transform.parent = bone;
+			geo.transform.localPosition = Vector3.zero;
+			geo.transform.localEulerAngles = Vector3.zero;
+			geo.transform.localScale = Vector3.one;
+		}
 
 		foreach (Component c in geo.GetComponentsInChildren(typeof(Renderer)))
 		{

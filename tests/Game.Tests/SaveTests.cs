@@ -85,9 +85,10 @@ public class SaveTests
 		Driver.Step(2);
 
 		Transform top = GameObject.Find("PfAvatar").transform.Find("Legs/Root_J/Top");
+		Assert.Equal("Shirt", ((MeshFilter)top.GetComponent(typeof(MeshFilter))).sharedMesh.name);
 		Assert.Equal("ShirtCloth (Instance)", top.renderer.material.name);
 		Assert.Equal("RS_SHARED/SaveTops/ShirtRed", top.renderer.material.mainTexture.name);
-		Material face = GameObject.Find("PfAvatar").transform.Find("Legs/Root_J/Head").renderer.material;
+		Material face = GameObject.Find("PfAvatar").transform.Find("Legs/Root_J/Top/Head").renderer.material;
 		Assert.Equal("RS_SHARED/SaveFace/EyesBlue", face.GetTexture("_MainTex2").name);
 		Assert.Equal(0.5f, face.GetTextureOffset("_MainTex2").y);
 	}
