@@ -17,15 +17,6 @@ public class AvatarTests
 		Driver.Step(1);
 	}
 
-	private static void Click(float inX, float inY)
-	{
-		Driver.SetPointer(inX, inY);
-		Driver.SetPointerButton(true);
-		Driver.Step(1);
-		Driver.SetPointerButton(false);
-		Driver.Step(1);
-	}
-
 	private static SkinnedMeshRenderer Top()
 	{
 		return GameObject.Find("PfAvatar").transform.Find("Legs/Root_J/Top").GetComponent<SkinnedMeshRenderer>();
@@ -65,8 +56,8 @@ public class AvatarTests
 	public void ChoosingATopPutsItsGeometryAndDefaultStyleOnTheAvatarAndIntoTheSavedRecord()
 	{
 		Start("AvCreator");
-		Click(40, 25);
-		Click(130, 100);
+		TestGame.Click(40, 25);
+		TestGame.Click(130, 100);
 		Assert.Equal("TuxedoJacket", Top().sharedMesh.name);
 		Assert.Equal("RS_SHARED/AvTops/TopRed", Top().material.mainTexture.name);
 		Assert.Equal("AvTops/TuxedoJacket", Saved("Top").Geometries[0]);
@@ -77,10 +68,10 @@ public class AvatarTests
 	public void ChoosingAStyleRetexturesTheWornTopAndTheSavedRecord()
 	{
 		Start("AvCreator");
-		Click(40, 25);
-		Click(130, 100);
-		Click(180, 25);
-		Click(130, 100);
+		TestGame.Click(40, 25);
+		TestGame.Click(130, 100);
+		TestGame.Click(180, 25);
+		TestGame.Click(130, 100);
 		Assert.Equal("RS_SHARED/AvTops/TopBlue", Top().material.mainTexture.name);
 		Assert.Equal("AvTops/TopBlue", Saved("Top").Textures[0]);
 	}
@@ -89,8 +80,8 @@ public class AvatarTests
 	public void AHatIsPutUnderItsBoneWhenTheAvatarWearsNone()
 	{
 		Start("AvCreator");
-		Click(110, 25);
-		Click(50, 100);
+		TestGame.Click(110, 25);
+		TestGame.Click(50, 100);
 		Transform hat = GameObject.Find("PfAvatar").transform.Find("Legs/Root_J/Top/Head_Con/Hat");
 		Assert.Equal("SunHat", hat.GetComponent<SkinnedMeshRenderer>().sharedMesh.name);
 		Assert.Equal("AvHats/SunHat", Saved("Hat").Geometries[0]);

@@ -74,15 +74,6 @@ public class GamesTests
 		}
 	}
 
-	private static void Click(float inX, float inY)
-	{
-		Driver.SetPointer(inX, inY);
-		Driver.SetPointerButton(true);
-		Driver.Step(1);
-		Driver.SetPointerButton(false);
-		Driver.Step(1);
-	}
-
 	/// <summary>Starts the roller quiz and picks the lesson packet at that row of the lesson menu.</summary>
 	private static BtRollerSquash StartBubbleQuiz(int inRow)
 	{
@@ -90,7 +81,7 @@ public class GamesTests
 		AvAvatar.pObject = null;
 		TestGame.Start("GamesBubble");
 		Driver.Step(2);
-		Click(250, 110 + 30 * inRow);
+		TestGame.Click(250, 110 + 30 * inRow);
 		Driver.Step(3);
 		return GameObject.Find("PfBtGame").GetComponent<BtRollerSquash>();
 	}
@@ -143,7 +134,7 @@ public class GamesTests
 		BtRollerSquash game = StartBubbleQuiz(1);
 		Assert.False(GameObject.Find("PfUiLesson").GetComponent<UiLesson>().FindItem("LoadMenu").IsVisible());
 		Assert.Null(GameObject.Find("GamesBubbleGroup"));
-		Click(250, 110);
+		TestGame.Click(250, 110);
 		Driver.Step(3);
 
 		RollBallInto(Answers().Values.First(a => !a.mbIsCorrectAnswer));

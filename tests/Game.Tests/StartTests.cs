@@ -16,11 +16,8 @@ public class StartTests
 
 	private static void Click(float inX, float inY)
 	{
-		Driver.SetPointer(inX, inY);
-		Driver.SetPointerButton(true);
+		TestGame.Click(inX, inY);
 		Driver.Step(1);
-		Driver.SetPointerButton(false);
-		Driver.Step(2);
 	}
 
 	/// <summary>From the boot to the menu's title: the logo movie skipped with A, the splash, the loading screen.</summary>

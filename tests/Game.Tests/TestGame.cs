@@ -40,6 +40,16 @@ public static class TestGame
 		return save;
 	}
 
+	/// <summary>Points there and taps the pointer's button, as the host's click does.</summary>
+	public static void Click(float inX, float inY)
+	{
+		Driver.SetPointer(inX, inY);
+		Driver.SetPointerButton(true);
+		Driver.Step(1);
+		Driver.SetPointerButton(false);
+		Driver.Step(1);
+	}
+
 	/// <summary>Whether a log line contains the text.</summary>
 	public static bool Logged(string inText) { return Driver.pLog.Any(l => l.Contains(inText)); }
 }

@@ -23,21 +23,9 @@ public class UiClickClaimer : MonoBehaviour
 
 public class UiTests
 {
-	/// <summary>A new run: the click frame and the exclusive screen are statics that outlive runs.</summary>
 	private static void Start(string inLevel)
 	{
-		UiInterface.mClickProcessedFrame = -1;
-		UiInterface.SetExclusive(null, null);
 		TestGame.Start(inLevel);
-		Driver.Step(1);
-	}
-
-	private static void Click(float inX, float inY)
-	{
-		Driver.SetPointer(inX, inY);
-		Driver.SetPointerButton(true);
-		Driver.Step(1);
-		Driver.SetPointerButton(false);
 		Driver.Step(1);
 	}
 
@@ -49,9 +37,9 @@ public class UiTests
 		Start("UiDialogs");
 		UiTreasureChestDB chest = GameObject.Find("PfUiTreasureChestDB").GetComponent<UiTreasureChestDB>();
 		chest.SetText("You found a shell!");
-		Click(150, 300);
+		TestGame.Click(150, 300);
 		Assert.Empty(Heard());
-		Click(320, 340);
+		TestGame.Click(320, 340);
 		Assert.Equal(new[] { "OnChestClosed" }, Heard());
 		Assert.Contains(Driver.pScreen, d => d.mKind == "Label" && d.mText == "You found a shell!");
 		Assert.Contains(Driver.pScreen, d => d.mTexture == "OKBtn" && d.mRect.x == 280 && d.mRect.y == 320);
@@ -63,10 +51,10 @@ public class UiTests
 	{
 		Start("UiDialogs");
 		GameObject.Find("PfUiYesNoDB").GetComponent<UiYesNoDB>().SetVisibility(true);
-		Click(320, 340);
+		TestGame.Click(320, 340);
 		Assert.Equal(new[] { "OnYes" }, Heard());
 		GameObject.Find("Claimer").GetComponent<UiClickClaimer>().enabled = true;
-		Click(320, 340);
+		TestGame.Click(320, 340);
 		Assert.Equal(new[] { "OnYes" }, Heard());
 	}
 
@@ -77,11 +65,11 @@ public class UiTests
 		UiTreasureChestDB chest = GameObject.Find("PfUiTreasureChestDB").GetComponent<UiTreasureChestDB>();
 		GameObject.Find("PfUiYesNoDB").GetComponent<UiYesNoDB>().SetVisibility(true);
 		UiInterface.SetExclusive(chest, new Texture2D { name = "Mask" });
-		Click(320, 340);
+		TestGame.Click(320, 340);
 		Assert.Equal(new[] { "OnChestClosed" }, Heard());
 		Assert.Contains(Driver.pScreen, d => d.mTexture == "Mask" && d.mRect.width == 640 && d.mDepth == 5);
 		UiInterface.SetExclusive(null, null);
-		Click(320, 340);
+		TestGame.Click(320, 340);
 		Assert.Equal(new[] { "OnChestClosed", "OnYes" }, Heard());
 	}
 
@@ -97,12 +85,12 @@ public class UiTests
 			row.SetText("Row " + i);
 			row.SetVisibility(true);
 		}
-		Click(140, 130);
+		TestGame.Click(140, 130);
 		Assert.Same(menu.FindItemAt(1), menu.GetSelectedItem());
-		Click(276, 176);
+		TestGame.Click(276, 176);
 		Assert.Equal(1, menu.GetCurPageNo());
 		Assert.Equal(new[] { "Row 3", "Row 4" }, Driver.pScreen.Where(d => d.mText != null && d.mText.StartsWith("Row")).Select(d => d.mText));
-		Click(140, 110);
+		TestGame.Click(140, 110);
 		Assert.Same(menu.FindItemAt(3), menu.GetSelectedItem());
 	}
 
