@@ -76,7 +76,8 @@ public static class AvAvatar
 
 	/// <summary>
 	/// Sets up the avatar for the level: the one already known, else the level's PfAvatar, else a
-	/// new one from the PfAvatar prefab; then it goes to the start marker, if one is named.
+	/// new one from the PfAvatar prefab, dressed from the saved record; then it goes to the start
+	/// marker, if one is named.
 	/// </summary>
 	public static void Init()
 	{
@@ -96,6 +97,9 @@ public static class AvAvatar
 			mObject = (GameObject)Object.Instantiate(prefab);
 			mObject.name = PREFAB_NAME;
 		}
+
+		AvatarData.Init();
+		AvatarData.ApplyCurrent(mObject);
 
 		if (!string.IsNullOrEmpty(mStartLocation))
 		{

@@ -2,7 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// An NPC with an avatar's animations: it turns to the player's avatar while it is engaged with
-/// it and back to the facing of its position stamp (where NPCManager placed it) afterwards.
+/// it (the player listens: the avatar takes no input) and back to the facing of its position stamp
+/// (where NPCManager placed it) afterwards. A click on it within NPCManager.NPC_CLICK_DISTANCE of
+/// the avatar plays a line of its NPCDialog.
 /// </summary>
 public class NPCAvatar : MonoBehaviour
 {
@@ -16,6 +18,7 @@ public class NPCAvatar : MonoBehaviour
 	/// </summary>
 	public void StartEngagement(bool inFaceAvatar)
 	{
+		AvAvatar.pInputEnabled = false;
 		if (inFaceAvatar && AvAvatar.pObject != null)
 		{
 			Vector3 lookAt = AvAvatar.GetPosition();
@@ -47,6 +50,24 @@ public class NPCAvatar : MonoBehaviour
 			return;
 		}
 		animation.CrossFade(inAnimName);
+	}
+
+	/// <summary>
+	/// The click (the engine's OnMouseUp on the object under the pointer): near enough, the NPC says
+	/// the line that its dialog picks, on the voice pool.
+	/// </summary>
+	void OnMouseUp()
+	{
+		if (AvAvatar.pObject == null || (AvAvatar.GetPosition() - transform.position).sqrMagnitude > NPCManager.NPC_CLICK_DISTANCE_SQ)
+		{
+			return;
+		}
+		NPCDialog dialog = (NPCDialog)GetComponent(typeof(NPCDialog));
+		AudioClip vo = (dialog != null) ? dialog.PlayVO() : null;
+		if (vo != null)
+		{
+			SnChannel.Play(vo, "VO_Pool", 0, true, gameObject);
+		}
 	}
 
 	/// <summary>

@@ -100,8 +100,8 @@ public class RewardSequence : MonoBehaviour
         mCurrentIntroDialog = 0;
 
 		// Baseline tank count. ShowHeliumTankDB lights icons from this index up to the current
-		// total, so only newly earned tanks flash.
-		mHeliumTankCount = ProductData.GetHeliumTanks();
+		// total, so only newly earned tanks flash: after a reward, the count the game had before it.
+		mHeliumTankCount = RewardSystem.mPlayRewardSequence ? RewardSystem.mHeliumTanksBefore.pValue : ProductData.GetHeliumTanks();
 		
 		SnChannel voChannel = (SnChannel)SnChannel.FindChannel("VO_Pool", "VOChannel");
 		if(voChannel != null)

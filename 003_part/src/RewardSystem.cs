@@ -13,6 +13,8 @@ public class RewardSystem : MonoBehaviour
 	public static PersistBool mPlayRewardSequence = new PersistBool("Fu_mPlayRewardSequence", false);
 	public static PersistBool mPlayAvatarPartUnlockSequence = new PersistBool("Fu_mPlayAvatarPartUnlockSequence", false);
 	public static PersistBool mPlayHousePartUnlockSequence = new PersistBool("Fu_mPlayHousePartUnlockSequence", false);
+	// The tank count before the reward, from which the hub's helium dialog lights the new tanks.
+	public static PersistInt mHeliumTanksBefore = new PersistInt("Fu_mHeliumTanksBefore", 0);
 	
 	private bool mLevelInfoSet = false;
 	
@@ -182,6 +184,7 @@ public class RewardSystem : MonoBehaviour
 		if(_val != ProductData.GetHeliumTanks())
 		{
 			mPlayRewardSequence.pValue = true;
+			mHeliumTanksBefore.pValue = _val;
 			ProductData.SetHeliumSequence(false);
 			Debug.Log("PLAY REWARD SEQUENCE IS TRUE");
 			
