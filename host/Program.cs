@@ -67,6 +67,10 @@ public static class Program
 				Driver.TypeText(inCommand.Substring(inCommand.IndexOf(' ') + 1) + "\n");
 				Driver.SetKey("return", true); Driver.Step(1); Driver.SetKey("return", false); Driver.Step(1);
 				break;
+			case "level": Application.LoadLevel(w[1]); Driver.Step(1); break;
+			case "touch": Driver.Touch(w[1], w[2]); break;
+			case "untouch": Driver.Untouch(w[1], w[2]); break;
+			case "pick": Driver.Pick(w[1]); break;
 			case "screen": Console.WriteLine(Driver.DescribeScreen()); break;
 			case "reset": Driver.SetResetButton(true); Driver.Step(1); Driver.SetResetButton(false); Driver.Step(1); break;
 			case "power": Driver.SetPowerButton(true); Driver.Step(1); Driver.SetPowerButton(false); Driver.Step(1); break;

@@ -44,11 +44,12 @@ public class UiAVCreator : UiInterface
 
 	/// <summary>
 	/// Takes the live avatar record (a new avatar's starts as the default one), reads the parts
-	/// table and puts the menus in this screen, all hidden.
+	/// table and puts the menus in this screen, all hidden; the loading screen comes down.
 	/// </summary>
 	public override void Start()
 	{
 		base.Start();
+		RsResourceManager.DestroyLoadScreen();
 		AvatarData.Init();
 		if (AvatarData.pInstance != null && AvatarData.pInstance.Part == null)
 		{

@@ -13,6 +13,7 @@ namespace UnityEngine
 		private static readonly Stack<Vector2> mGroups = new Stack<Vector2>();
 		private static Vector2 mOffset;
 		private static GUISkin mSkin;
+		private static GUISkin mDefaultSkin;
 
 		/// <summary>Draw order of the script drawing now (lower is in front).</summary>
 		public static int depth;
@@ -28,9 +29,18 @@ namespace UnityEngine
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 
 		/// <summary>The skin controls are drawn with.</summary>
-		public static GUISkin skin { get { return mSkin ?? (mSkin = new GUISkin { name = "DefaultSkin" }); } set { mSkin = value; } }
+		public static GUISkin skin { get { return mSkin ?? (mSkin = mDefaultSkin ?? (mDefaultSkin = new GUISkin { name = "DefaultSkin" })); } set { mSkin = value; } }
 
-		internal static void Reset() { mSkin = null; BeginFrame(); }
+		internal static void Reset() { mSkin = mDefaultSkin = null; BeginFrame(); }
+
+		/// <summary>Each script's OnGUI starts at the identity matrix, with the default skin and no group.</summary>
+		internal static void BeginScript()
+		{
+			mGroups.Clear();
+			mOffset = new Vector2(0f, 0f);
+			matrix = Matrix4x4.identity;
+			mSkin = null;
+		}
 
 		internal static void BeginFrame()
 		{

@@ -228,7 +228,7 @@ namespace UnityEngine
 				Debug.LogError("SendMessageUpwards " + inMethod + " has no receiver! (" + name + ")");
 		}
 
-		private bool Deliver(string inMethod, object inValue)
+		internal bool Deliver(string inMethod, object inValue)
 		{
 			bool found = false;
 			foreach (Component c in mComponents.ToArray())

@@ -118,7 +118,6 @@ namespace UnityEngine
 		public static void ResetInputAxes()
 		{
 			mLastHeld = new HashSet<string>(mFrameHeld);
-			WiiInput.ResetFrame();
 			mReset = true;
 		}
 	}

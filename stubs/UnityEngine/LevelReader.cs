@@ -13,6 +13,7 @@ namespace UnityEngine
 	internal sealed class LevelReader
 	{
 		private readonly Dictionary<string, GameObject> mNamed = new Dictionary<string, GameObject>();
+		private readonly Dictionary<string, GameObject> mTopLevel = new Dictionary<string, GameObject>();
 		private readonly List<KeyValuePair<object, XElement>> mPending = new List<KeyValuePair<object, XElement>>();
 
 		/// <summary>Builds a level file: its prefabs are kept by name, its objects are returned not yet woken.</summary>
@@ -43,6 +44,7 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject((string)inElement.Attribute("name") ?? "GameObject", true);
 			if (!mNamed.ContainsKey(go.name)) mNamed[go.name] = go;
+			if (inParent == null && !mTopLevel.ContainsKey(go.name)) mTopLevel[go.name] = go;
 			go.transform.SetParent(inParent);
 			if (inElement.Attribute("tag") != null) go.tag = (string)inElement.Attribute("tag");
 			if (inElement.Attribute("layer") != null) go.layer = (int)inElement.Attribute("layer");
@@ -58,6 +60,7 @@ namespace UnityEngine
 					c = (Component)Activator.CreateInstance(type, true);
 					c.mGameObject = go;
 					go.mComponents.Add(c);
+					EmptyArrays(c);
 				}
 				mPending.Add(new KeyValuePair<object, XElement>(c, e));
 			}
@@ -103,7 +106,8 @@ namespace UnityEngine
 				}
 				else
 				{
-					object nested = GetValue(inTarget, m) ?? Activator.CreateInstance(type, true);
+					object nested = GetValue(inTarget, m);
+					if (nested == null) { nested = Activator.CreateInstance(type, true); EmptyArrays(nested); }
 					Apply(nested, e);
 					SetValue(inTarget, m, nested);
 				}
@@ -116,8 +120,23 @@ namespace UnityEngine
 			Type type = Driver.FindType(inElement.Name.LocalName);
 			if (type == null || !inItemType.IsAssignableFrom(type)) type = inItemType;
 			object o = Activator.CreateInstance(type, true);
+			EmptyArrays(o);
 			Apply(o, inElement);
 			return o;
+		}
+
+		/// <summary>Gives each serialized array or list field that is still null an empty one, as the engine
+		/// serializes a field that the level leaves out.</summary>
+		private static void EmptyArrays(object inTarget)
+		{
+			for (Type t = inTarget.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+				{
+					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsNotSerialized || f.IsInitOnly) continue;
+					Type item = ElementType(f.FieldType);
+					if (item == null || f.GetValue(inTarget) != null) continue;
+					f.SetValue(inTarget, f.FieldType.IsArray ? Array.CreateInstance(item, 0) : Activator.CreateInstance(f.FieldType));
+				}
 		}
 
 		private static bool IsSimple(Type inType)
@@ -191,11 +210,13 @@ namespace UnityEngine
 			throw new FormatException("Level: can't set a " + inType.Name + " from '" + inText + "'");
 		}
 
-		/// <summary>An object by name: of this file, a prefab, an object in the scene, or a prefab in Resources.</summary>
+		/// <summary>An object by name: a top-level one of this file, a prefab, a nested one of this file, an object
+		/// in the scene, or a prefab in Resources.</summary>
 		private GameObject Lookup(string inName)
 		{
-			if (mNamed.TryGetValue(inName, out GameObject go)) return go;
+			if (mTopLevel.TryGetValue(inName, out GameObject go)) return go;
 			if (Driver.mPrefabs.TryGetValue(inName, out go) && go) return go;
+			if (mNamed.TryGetValue(inName, out go)) return go;
 			go = GameObject.Find(inName) ?? Resources.Load(inName, typeof(GameObject)) as GameObject;
 			if (go == null) Debug.LogError("Level: no object named " + inName);
 			return go;

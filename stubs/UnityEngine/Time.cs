@@ -6,7 +6,7 @@ namespace UnityEngine
 	{
 		/// <summary>Real seconds of one frame.</summary>
 		public const float kFrameSeconds = 1f / 60f;
-		private static float mTime, mDeltaTime, mRealTime;
+		private static float mTime, mDeltaTime, mRealTime, mFixedTime, mFrameDeltaTime;
 		private static int mFrameCount;
 
 		/// <summary>Seconds of game time since the start.</summary>
@@ -21,12 +21,12 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		/// <summary>The physics step.</summary>
 		public static float fixedDeltaTime = 0.02f;
-		/// <summary>The physics step's game time (one a frame here).</summary>
-		public static float fixedTime { get { return mTime; } }
+		/// <summary>The game time of the last physics step.</summary>
+		public static float fixedTime { get { return mFixedTime; } }
 
 		internal static void Reset()
 		{
-			mTime = mDeltaTime = mRealTime = 0f;
+			mTime = mDeltaTime = mRealTime = mFixedTime = 0f;
 			mFrameCount = 0;
 			timeScale = 1f;
 			fixedDeltaTime = 0.02f;
@@ -38,6 +38,20 @@ namespace UnityEngine
 			mDeltaTime = kFrameSeconds * timeScale;
 			mTime += mDeltaTime;
 			mRealTime += kFrameSeconds;
+			mFrameDeltaTime = mDeltaTime;
 		}
+
+		/// <summary>Starts the next physics step if one is due by this frame's game time (one every
+		/// fixedDeltaTime, which is deltaTime inside it); false when none is.</summary>
+		internal static bool BeginFixedStep()
+		{
+			if (fixedDeltaTime <= 0f || mFixedTime + fixedDeltaTime > mTime + 1e-5f) return false;
+			mFixedTime += fixedDeltaTime;
+			mDeltaTime = fixedDeltaTime;
+			return true;
+		}
+
+		/// <summary>Back to the frame's deltaTime after its physics steps.</summary>
+		internal static void EndFixedSteps() { mDeltaTime = mFrameDeltaTime; }
 	}
 }

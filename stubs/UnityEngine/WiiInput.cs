@@ -30,7 +30,6 @@ namespace UnityEngine
 		internal static Vector3 mAcceleration;
 
 		private static uint mHeld, mLastHeld;
-		private static bool mReset;
 		private static Vector3 mFrameAcceleration;
 		private static float mLastMagnitude, mSpeed;
 		private static readonly bool[] mConnected = new bool[kSlots];
@@ -44,7 +43,6 @@ namespace UnityEngine
 			mAcceleration = mFrameAcceleration = Vector3.zero;
 			mLastMagnitude = mSpeed = 0f;
 			mHeld = mLastHeld = 0;
-			mReset = false;
 			Restart();
 		}
 
@@ -64,8 +62,7 @@ namespace UnityEngine
 			uint held = 0;
 			foreach (KeyValuePair<string, WiiButton> name in kNames)
 				if (inHeld.Contains("wii:" + name.Key.ToLowerInvariant())) held |= (uint)name.Value;
-			mLastHeld = mReset ? held : mHeld;
-			mReset = false;
+			mLastHeld = mHeld;
 			mHeld = held;
 			if (!mConnected[0] && (mHeld & ~mLastHeld) != 0)
 			{
@@ -76,14 +73,6 @@ namespace UnityEngine
 			float magnitude = mFrameAcceleration.magnitude;
 			mSpeed = (magnitude - mLastMagnitude) / Time.kFrameSeconds;
 			mLastMagnitude = magnitude;
-		}
-
-		/// <summary>Forgets this frame's presses: nothing reads as gone down or up this frame or the next, as
-		/// Input.ResetInputAxes does for keys.</summary>
-		internal static void ResetFrame()
-		{
-			mLastHeld = mHeld;
-			mReset = true;
 		}
 
 		/// <summary>Whether the remote button mapped to that mouse button ("mouse 0" …) is held in the set.</summary>

@@ -24,7 +24,7 @@ namespace UnityEngine
 		/// is destroyed, those kept by DontDestroyOnLoad too; the scripts' static fields start again from their
 		/// initial values; the console's movie and remote settings are forgotten; and the first level is loaded.
 		/// Only the values in WiiPersistentTypes (and the files saved) outlive it. Game time runs on. The
-		/// restart code is the console's and unused here.</summary>
+		/// restart code is the console's and unused here. The time scale and the sound's pause start again.</summary>
 		public static void Restart(int inCode)
 		{
 			Debug.Log("The console restarts the game.");
@@ -74,6 +74,8 @@ namespace UnityEngine
 			WiiMoviePlayer.Reset();
 			GUI.Reset();
 			Resources.Reset();
+			Time.timeScale = 1f;
+			AudioListener.pause = false;
 			Driver.RequestLevel(Driver.pFirstLevel, false);
 		}
 

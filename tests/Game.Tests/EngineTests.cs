@@ -55,6 +55,37 @@ public class Linked : MonoBehaviour
 	public LinkedPart[] _Parts;
 }
 
+/// <summary>Logs the contact messages it gets.</summary>
+public class ContactLog : MonoBehaviour
+{
+	public List<string> mGot = new List<string>();
+	private void OnTriggerEnter(Collider inOther) { mGot.Add("enter " + inOther.name); }
+	private void OnTriggerExit(Collider inOther) { mGot.Add("exit " + inOther.name); }
+}
+
+/// <summary>Asks to be activated once its level has loaded, as JetpackGame does, and counts OnActivate.</summary>
+public class ArrivalGame : MonoBehaviour
+{
+	public int mActivations;
+	private void Awake() { CoCommonLevel._ActivateObjectOnLoad = "PfGame"; }
+	private void OnActivate() { mActivations++; }
+}
+
+/// <summary>Draws at 0.8 scale, as DanceUi does.</summary>
+public class ScaledGui : MonoBehaviour
+{
+	private void OnGUI() { GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(0.8f, 0.8f, 1f)); GUI.Label(new Rect(100, 100, 50, 20), "scaled"); }
+}
+
+/// <summary>Draws with no matrix of its own and counts its physics steps.</summary>
+public class PlainGui : MonoBehaviour
+{
+	public int mFixedSteps;
+	public float mFixedDelta;
+	private void FixedUpdate() { mFixedSteps++; mFixedDelta = Time.deltaTime; }
+	private void OnGUI() { GUI.Label(new Rect(100, 100, 50, 20), "plain"); }
+}
+
 public class EngineTests
 {
 	[Fact]
@@ -158,5 +189,47 @@ public class EngineTests
 		Driver.Step(1);
 		Assert.True(Input.GetMouseButtonDown(0));
 		Assert.Equal(460f, Input.mousePosition.y);
+	}
+
+	[Fact]
+	public void TouchUntouchAndPickDeliverTheContactAndMouseMessagesAsTheEngineDoes()
+	{
+		TestGame.Start("Contact");
+		Driver.Step(1);
+		// The avatar's controller runs into a kinematic box: ThirdPersonPushBodies (its particle array
+		// left out of the level, so empty) makes the box dynamic and pushes it along the move.
+		Driver.Touch("PfAvatar", "Box");
+		Rigidbody box = GameObject.Find("Box").rigidbody;
+		Assert.False(box.isKinematic);
+		Assert.Equal(0.5f, box.velocity.x, 3);
+		Assert.Empty(GameObject.Find("PfAvatar").GetComponent<ThirdPersonPushBodies>().particle);
+		// A trigger gets the enter and the exit, naming the other collider.
+		Driver.Touch("PfAvatar", "Pad");
+		Driver.Untouch("Pad", "PfAvatar");
+		Assert.Equal(new[] { "enter PfAvatar", "exit PfAvatar" }, GameObject.Find("Pad").GetComponent<ContactLog>().mGot);
+		// A pick reaches ObClickable's OnMouseUp, which opens its screen.
+		Driver.Pick("Telescope");
+		Assert.NotNull(GameObject.Find("Screen"));
+		// A name takes the top-level object before a bone of the same name inside another.
+		Assert.Null(GameObject.Find("Links").GetComponent<Linked>()._Outside.transform.parent);
+	}
+
+	[Fact]
+	public void CommonLevelArrivalActivatesItsObjectAndEachOnGuiStartsAtTheIdentity()
+	{
+		TestGame.Start("Arrival");
+		Driver.Run(1f);
+		Assert.Equal(1, GameObject.Find("PfGame").GetComponent<ArrivalGame>().mActivations);
+		Assert.True(GameObject.Find("PfUiToolbar").GetComponent<UiToolbar>().enabled);
+		Assert.Equal(AvAvatarState.IDLE, AvAvatar.pState);
+		Assert.Same(GameObject.Find("PfAvatar"), AvAvatar.pObject);
+		Assert.Equal("Arrival", ProductData.pInstance.LastScene);
+		// The scaled script's matrix does not carry into the next script's screen.
+		Assert.Contains(Driver.pScreen, d => d.mText == "scaled" && d.mRect.x == 80f);
+		Assert.Contains(Driver.pScreen, d => d.mText == "plain" && d.mRect.x == 100f);
+		// FixedUpdate runs 50 times a second of game time, with the step as deltaTime.
+		PlainGui plain = GameObject.Find("PfGui").GetComponent<PlainGui>();
+		Assert.InRange(plain.mFixedSteps, 49, 50);
+		Assert.Equal(0.02f, plain.mFixedDelta, 4);
 	}
 }
