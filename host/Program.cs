@@ -33,7 +33,7 @@ public static class Program
 			{
 				if (!Run(command)) break;
 			}
-			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
 			{
 				Console.WriteLine("? " + command + ": " + e.Message);
 			}
@@ -72,6 +72,8 @@ public static class Program
 			case "untouch": Driver.Untouch(w[1], w[2]); break;
 			case "pick": Driver.Pick(w[1]); break;
 			case "screen": Console.WriteLine(Driver.DescribeScreen()); break;
+			case "remote": Driver.SetRemoteError((WiiErrorStatus)Enum.Parse(typeof(WiiErrorStatus), w[1], true)); break;
+			case "drive": Driver.SetDriveState((WiiDrive.State)Enum.Parse(typeof(WiiDrive.State), w[1], true)); break;
 			case "reset": Driver.SetResetButton(true); Driver.Step(1); Driver.SetResetButton(false); Driver.Step(1); break;
 			case "power": Driver.SetPowerButton(true); Driver.Step(1); Driver.SetPowerButton(false); Driver.Step(1); break;
 			case "quit": return false;

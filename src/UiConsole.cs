@@ -46,8 +46,24 @@ public class UiConsole : MonoBehaviour
 	private static List<Command> mCommands = new List<Command>();
 	private static List<string> mLines = new List<string>();
 
+	private static UiConsole mInstance;
+
 	private bool mOpen;
 	private string mInput = "";
+
+	/// <summary>
+	/// One console for the whole run: the first is kept across levels, a later copy goes.
+	/// </summary>
+	private void Awake()
+	{
+		if (mInstance != null && mInstance != this)
+		{
+			Destroy(gameObject);
+			return;
+		}
+		mInstance = this;
+		DontDestroyOnLoad(gameObject);
+	}
 
 	public static void AddCommand(Command c)
 	{

@@ -76,11 +76,16 @@ public class UiProfiles : UiInterface {
 		
 		if(wii.GetButtonUp(WiiButton.MINUS) || (Application.isEditor && Input.GetKeyUp ("-"))){
 			// Deleting is offered only for a slot that already has an icon, meaning it holds a
-			// save.
+			// save. The chosen slot stays chosen unless a delete is made.
+			mChosenSlotIdx = pSlotIdx;
 			if(GetSlotIndex() && CheckPlayerIcon())
 			{
 				SetInteractive(false);
 				UiPauseMenu.ShowDialogBox(true, this, this.gameObject, "Delete this save?");
+			}
+			else
+			{
+				pSlotIdx = mChosenSlotIdx;
 			}
 		}
 		
@@ -95,6 +100,7 @@ public class UiProfiles : UiInterface {
 	}
     private UiItem mReturnMsg;
     private bool mCheckSaveData;
+    private int mChosenSlotIdx = -1;
 	public override void ProcessClicked(UiItem inItem) {
 		mItemName = inItem.GetName();
 		
@@ -261,6 +267,7 @@ public class UiProfiles : UiInterface {
 		UiPauseMenu.ShowDialogBox(false, this, null, "???");
 	}
 	public void OnNoButton(){
+		pSlotIdx = mChosenSlotIdx;
 		SetInteractive(true);
 		UiPauseMenu.ShowDialogBox(false, this, null, "???");
 	}

@@ -347,6 +347,8 @@ public class WiiFrameUpdate : MonoBehaviour
         if (!mIsSaving)
         {
             mIsSaving = true;
+            // As a slot save does, the write clears the message on screen.
+            SetSystemMessage(WiiState.READY, WiiMessage.NO_ERROR);
             Debug.Log("SaveWiiUserIconData");
 
             byte[] bytebuffer = WsWebService.SaveUserIconSaveData();
@@ -815,12 +817,17 @@ public class WiiFrameUpdate : MonoBehaviour
                         if (pIsErrorMsgCanBeSkipped)
                         {
                             // NAND_07 offers two choices. A forces a save right away, which
-                            // overwrites the file with the data in memory. B returns to the system
-                            // menu. In the editor, holding the d key stands in for A.
+                            // overwrites the file with the data in memory: the slot's, or the icon
+                            // file's while no slot is chosen. B returns to the system menu. In the
+                            // editor, holding the d key stands in for A.
                             if (remote.GetButtonUp(WiiButton.A) ||
                                 Application.isEditor && Input.GetKey("d"))
                             {
                                 ForcedSaveRecord3();
+                                if (pSlotIndex < 1)
+                                {
+                                    SaveUserIconFile();
+                                }
                             }
                             else if (remote.GetButtonUp(WiiButton.B))
                             {

@@ -1,7 +1,7 @@
 // Plain stand-in for the console: the disc drive.
 namespace UnityEngine
 {
-	/// <summary>The console's disc drive: here it always reads the game's disc.</summary>
+	/// <summary>The console's disc drive: it reads the game's disc until the host sets another state.</summary>
 	public static class WiiDrive
 	{
 		/// <summary>What the drive is doing. The game reads the raw codes 4 (no disc) and 11 (retrying) by
@@ -18,7 +18,7 @@ namespace UnityEngine
 
 		internal static State mState = State.Ready;
 
-		/// <summary>What the drive is doing: Ready.</summary>
+		/// <summary>What the drive is doing: Ready, unless the host set another state.</summary>
 		public static State state { get { return mState; } }
 	}
 }

@@ -28,6 +28,8 @@ namespace UnityEngine
 
 		/// <summary>The acceleration the driver set, in g; read at the start of each frame.</summary>
 		internal static Vector3 mAcceleration;
+		/// <summary>The error status that remote 0 reports, as the host sets it.</summary>
+		internal static WiiErrorStatus mError;
 
 		private static uint mHeld, mLastHeld;
 		private static Vector3 mFrameAcceleration;
@@ -43,6 +45,7 @@ namespace UnityEngine
 			mAcceleration = mFrameAcceleration = Vector3.zero;
 			mLastMagnitude = mSpeed = 0f;
 			mHeld = mLastHeld = 0;
+			mError = WiiErrorStatus.None;
 			Restart();
 		}
 
@@ -107,7 +110,7 @@ namespace UnityEngine
 			remote.mUp = mLastHeld & ~mHeld;
 			remote.mAcceleration = mFrameAcceleration;
 			remote.mSpeed = mSpeed;
-			remote.mError = WiiErrorStatus.None;
+			remote.mError = inSlot == 0 ? mError : WiiErrorStatus.None;
 			remote.mFormat = WiiDataFormat.BUTTONS_ACC_POINTER;
 			return remote;
 		}
