@@ -672,7 +672,8 @@ public class MyHouse : MonoBehaviour
 	public void SetStyleSet(HouseStyleItemData hd)
 	{
 		UserPartData ud = mUserParts[(int)mUI.mSelectedType];
-		ud.SetStyle(hd._Style._ResFullName);
+		if (ud.SetStyle(hd._Style._ResFullName))
+			mModified = true;
 		SetWallPaper(hd._Skin._ResFullName);
 		SetGlass(hd._Glass._ResFullName);
 		SetTrim(hd._Trim._ResFullName);
