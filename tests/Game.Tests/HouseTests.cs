@@ -171,10 +171,18 @@ public class HouseTests
 	}
 
 	[Fact]
-	public void BackAsksForTheIslandHubAtTheTreeHouseExit()
+	public void ArrivingThroughTheLoadingScreenItIsTakenDownAndBackAsksForTheIslandHubAtTheTreeHouseExit()
 	{
-		Enter();
+		TestGame.Start("Startup", TestGame.pRepo);
+		Driver.Run(1f);
+		WsWebService.InitGameSaveData();
+		RsResourceManager.LoadLevel("TreeHouse");
+		Driver.Run(3f);
+		Assert.Equal("TreeHouse", Application.loadedLevelName);
+		Assert.False(Drawn("FadeBlack"));
+
 		Click(60, 430);
+		Assert.False(TestGame.Logged("already active"));
 		Assert.Equal("IslandHub", WiiLoadTransition.mNextLevel);
 		Assert.Equal("PfMarker_IhTreeHouseExit", AvAvatar.pStartLocation);
 	}
