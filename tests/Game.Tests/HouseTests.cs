@@ -22,21 +22,12 @@ public class HouseTests
 
 	private static Transform Part(HousePartType inType) { return House().mUserParts[(int)inType].mPart; }
 
-	/// <summary>The pointer's events to the house part (Driver.Pick's order): its name is a resource
-	/// name with slashes, which GameObject.Find takes for a path.</summary>
+	/// <summary>The pointer picks the house part by its name (a resource name, with slashes).</summary>
 	private static void Pick(HousePartType inType)
 	{
-		GameObject go = Part(inType).gameObject;
 		Driver.SetPointer(300, 300);
-		go.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
-		go.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
-		Driver.Step(1);
-		go.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
-		go.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
-		Driver.Step(1);
-		go.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
-		go.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
-		Driver.Step(3);
+		Driver.Pick(Part(inType).name);
+		Driver.Step(2);
 	}
 
 	private static void Click(float inX, float inY)
