@@ -17,8 +17,17 @@ public class RsBundle
 		get { return mAssetBundle; }
 	}
 
+	/// <summary>
+	/// The asset of that name. A name the bundle holds no file for is art, which is not shipped: a
+	/// blank placeholder, a voice clip for a name the content gives as one ("Vo..."), else a texture.
+	/// </summary>
 	public Object Load(string inName)
 	{
-		return mAssetBundle.Load(inName);
+		Object asset = mAssetBundle.Load(inName);
+		if (asset == null)
+		{
+			asset = mAssetBundle.Load(inName, inName.StartsWith("Vo") ? typeof(AudioClip) : typeof(Texture));
+		}
+		return asset;
 	}
 }

@@ -413,7 +413,7 @@ public class JetpackGame : MonoBehaviour
         DestroyAndUnloadAnswerGroup();
 
         // Load answer group additively - (we need to know if exists/destroy etc., so we track it!)
-        int index = UnityEngine.Random.Range(0, prefabNames.Length - 1);
+        int index = UnityEngine.Random.Range(0, prefabNames.Length);
 
         // Avoids repeating the previous stage's group; stepping by one and wrapping to 0 keeps the
         // index in range, e.g. with 4 names and a previous pick of 3 a roll of 3 becomes 0.
