@@ -484,7 +484,7 @@ public class RobotObj : MonoBehaviour
 	{		
 		var partInfo = NS_Robot.part_info[partType];
 		// If nothing is spawned, the current part and its variation stay as they were.
-		var spawnObject = partInfo.InstantiateVariation( partVar ) as GameObject;
+		var spawnObject = ((Transform)partInfo.InstantiateVariation( partVar )).gameObject;
 		if( spawnObject )
 		{			
 			// get old object so we can gather its posture to arrange new object

@@ -537,11 +537,7 @@ public class RobotPartsObj : UnityEngine.MonoBehaviour
                             UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[]{new UnityRuntimeServices.MemberValueTypeChange(transformZ, "position", positionZ), new UnityRuntimeServices.MemberValueTypeChange(viewZ, "transform", transformZ)});
                             // Non-spinning types are pinned to the override's rotation_offset
                             // every frame.
-                            if (this.part_spin[RuntimeServices.NormalizeArrayIndex(this.part_spin, RuntimeServices.UnboxInt32(partType))])
-                            {
-                                UnityRuntimeServices.Invoke(RuntimeServices.GetProperty(this.partView[RuntimeServices.UnboxInt32(partType)], "transform"), "Rotate", new object[]{0, UnityEngine.Time.deltaTime * prop_part_rotation_speed, 0, Space.World}, typeof(MonoBehaviour));
-                            }
-                            else
+                            if (!this.part_spin[RuntimeServices.NormalizeArrayIndex(this.part_spin, RuntimeServices.UnboxInt32(partType))])
                             {
                                 RuntimeServices.SetProperty(this.partView[RuntimeServices.UnboxInt32(partType)], "eulerAngles", partVariationDisplayOverride.rotation_offset);
                             }
