@@ -130,7 +130,10 @@ public class SystemTests
 		Click(570, 422);
 		Driver.Step(5);
 		Assert.True(Writes("S1data.bin") > written);
-		Driver.Run(3f);
+		// The intro, then IslandHub: its fade leaves the autosave timer run out, so a change then is written at once.
+		Driver.Run(12f);
+		WiiFrameUpdate.ForcedSaveRecord();
+		Driver.Step(2);
 		written = Writes("S1data.bin");
 		WiiFrameUpdate.ForcedSaveRecord();
 		Driver.Run(110f);
