@@ -67,7 +67,8 @@ public class AvPartAssets : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reads the avatar parts table and adds each part's variations from the table of its type.
+	/// Reads the avatar parts table, in place of the tables read before, and adds each part's
+	/// variations from the table of its type.
 	/// </summary>
 	public static void Load(TextAsset inTable)
 	{
@@ -76,6 +77,7 @@ public class AvPartAssets : MonoBehaviour
 			return;
 		}
 		mIsLoading = true;
+		mTables.Clear();
 		UtDataIO.TableCollectionResAssign(inTable.bytes, mTables);
 		mSharedStyles.Clear();
 		if (mInstance != null)

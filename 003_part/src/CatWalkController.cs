@@ -119,8 +119,7 @@ public class CatWalkController : UiInterface {
 		}
 		else
 		{
-			// Int Random.Range excludes the max, so the last runway clip is never picked.
-			int rand = Random.Range(0, _RunwayMusic.Length-1);
+			int rand = Random.Range(0, _RunwayMusic.Length);
 			
 			Runwaymusic = SnChannel.Play(_RunwayMusic[rand],"Music_Pool",true);
 		}
@@ -325,8 +324,8 @@ public class CatWalkController : UiInterface {
 	 IEnumerator PlayAIPosing(GameObject avatar)
 	 {
 		yield return new WaitForSeconds(1.0f);
-		string posingAnimation = _PositivePoseAnim[Random.Range(0,_PositivePoseAnim.Length - 1)];
-		string negativePosingAnimation = _NegativePoseAnim[Random.Range(0,_NegativePoseAnim.Length - 1)];
+		string posingAnimation = _PositivePoseAnim[Random.Range(0,_PositivePoseAnim.Length)];
+		string negativePosingAnimation = _NegativePoseAnim[Random.Range(0,_NegativePoseAnim.Length)];
 		// About two in three chance of a positive pose, as values divisible by 3 pick the negative
 		// one.
 		string randomAnimName = ((Random.Range(0,100) % 3) != 0 ? posingAnimation : negativePosingAnimation);
@@ -515,7 +514,7 @@ public class CatWalkController : UiInterface {
 				mCurrentGestureSymbol = null;
 				if(_NegativePoseAnim.Length > 0)
 				{
-					string lPoseAnimation = _NegativePoseAnim[UnityEngine.Random.Range(0,_NegativePoseAnim.Length - 1)];
+					string lPoseAnimation = _NegativePoseAnim[UnityEngine.Random.Range(0,_NegativePoseAnim.Length)];
 					if(_SfxNegativeGesture != null)
 					{
 						SnChannel.Play(_SfxNegativeGesture,"",0,true);
@@ -579,7 +578,7 @@ public class CatWalkController : UiInterface {
 			mCurrentGestureSymbol = null;
 			if(_NegativePoseAnim.Length > 0)
 			{
-				string lPoseAnimation = _NegativePoseAnim[UnityEngine.Random.Range(0,_NegativePoseAnim.Length - 1)];
+				string lPoseAnimation = _NegativePoseAnim[UnityEngine.Random.Range(0,_NegativePoseAnim.Length)];
 				if(_SfxNegativeGesture != null)
 				{
 					SnChannel.Play(_SfxNegativeGesture,"",0,true);
@@ -627,7 +626,7 @@ public class CatWalkController : UiInterface {
 			// arrow starts.
 			if(mArrowHitCount >= _GestureCountPerMarker)
 			{
-				string lPosingAnim = _PositivePoseAnim[UnityEngine.Random.Range(0,_PositivePoseAnim.Length - 1)];
+				string lPosingAnim = _PositivePoseAnim[UnityEngine.Random.Range(0,_PositivePoseAnim.Length)];
 				FashionShowMain.pInstance.CrossFadeQueued(PfAvatar,lPosingAnim,0.2f,QueueMode.PlayNow);
 				Invoke("InvokeWalkAnimation",1.5f);
 				isExitingFromPosing = true;
@@ -678,7 +677,7 @@ public class CatWalkController : UiInterface {
 	 
 	 public void OnWiiTutorialDone()
 	 {
-		int rand = Random.Range(0, _RunwayMusic.Length-1);
+		int rand = Random.Range(0, _RunwayMusic.Length);
 		Runwaymusic = SnChannel.Play(_RunwayMusic[rand],"Music_Pool",true);
 		
 		mFsBackBtn.Enable();
@@ -696,7 +695,7 @@ public class CatWalkController : UiInterface {
 	 
 	 public void OnWiiTutorialBack()
 	 {
-		int rand = Random.Range(0, _RunwayMusic.Length-1);
+		int rand = Random.Range(0, _RunwayMusic.Length);
 		Runwaymusic = SnChannel.Play(_RunwayMusic[rand],"Music_Pool",true);
 		
 		mFsBackBtn.Enable();

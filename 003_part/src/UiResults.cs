@@ -254,7 +254,7 @@ public class UiResults : UiInterface {
 			// Once-per-frame guard so the same button release is not handled twice.
 			if (mClickProcessedFrame != Time.frameCount) 
 			{
-				if (wii.GetButtonUp(WiiButton.Home) || (Application.isEditor == true && Input.GetKeyUp("a")) ) 
+				if (wii.GetButtonUp(WiiButton.A) || (Application.isEditor == true && Input.GetKeyUp("a")) ) 
 				{
 					// Input is marked and reset on both sides of the dialog call so the release
 					// does not also reach the dialog it opens.
