@@ -265,9 +265,9 @@ public class DanceUi : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Called when a song reaches its end marker. If either token type has been collected for every
-	/// song, a delegate on UiDanceMain shows the completion dialog; otherwise the game restarts
-	/// straight away.
+	/// Called with true when a song reaches its end marker (the round screen shows), and with false
+	/// when A closes the round screen. Only then, if either token type has been collected for every
+	/// song, a delegate on UiDanceMain shows the completion dialog; otherwise the game restarts.
 	/// </summary>
 	public void SetSandDollarVisible(bool val) {
 		DanceUi _ = this;
@@ -278,7 +278,7 @@ public class DanceUi : MonoBehaviour
 		// level info gathered in Start.
 		wdAwarded = (this.currentTotalWhiteSandDollars != this.totalWhiteSandDollars ? 0 : 1) != 0;
 		gdAwarded = (this.currentTotalGoldSandDollars != this.totalGoldSandDollars ? 0 : 1) != 0;
-		if (wdAwarded || gdAwarded) {
+		if (!val && (wdAwarded || gdAwarded)) {
 			UnityEngine.GameObject popupTxt = GameObject.Find("PfCompletionDialog");
 			object sandDollarCompletionScript = popupTxt.GetComponent("UiCompletionDialog");
 			object scriptUiCompletionDialog = this.uiObject.GetComponent("UiDanceMain");
@@ -289,7 +289,7 @@ public class DanceUi : MonoBehaviour
 		}
 		, typeof(MonoBehaviour));
 		}
-		else
+		else if (!val)
 			_.RestartGame();
 		this.uiObject.SendMessage("DisableLevelButtons");
 		this.sandDollarMenuVisible = val;
