@@ -5,6 +5,7 @@ using UnityEngine;
 /// turns it too) while AvAvatar.pState lets it, carries it along a spline for a slide, and plays
 /// the animations that the "Animate" message asks for and those of its state: idle and walk from
 /// the state data of the avatar's substate. An avatar that is not AvAvatar.pObject only animates.
+/// Switched on, or after an attack, the player's avatar is IDLE.
 /// </summary>
 public class AvAvatarController : MonoBehaviour
 {
@@ -92,6 +93,18 @@ public class AvAvatarController : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Switched back on (a game switches it off at a round's end and on for the next), the player's
+	/// avatar stands idle, so that it walks again.
+	/// </summary>
+	void OnEnable()
+	{
+		if (gameObject == AvAvatar.pObject)
+		{
+			AvAvatar.pState = AvAvatarState.IDLE;
+		}
+	}
+
+	/// <summary>
 	/// Slides the avatar from the start of the spline to its end; at the end the player has the
 	/// avatar back.
 	/// </summary>
@@ -115,6 +128,12 @@ public class AvAvatarController : MonoBehaviour
 		}
 
 		AvAvatarState state = AvAvatar.pState;
+		// An attack (the push game's kick) is one blow: the avatar stands idle after it.
+		if (state == AvAvatarState.ATTACK)
+		{
+			state = AvAvatarState.IDLE;
+			AvAvatar.pState = state;
+		}
 		if (state != AvAvatarState.IDLE && state != AvAvatarState.MOVING)
 		{
 			mIdleTime = 0f;
