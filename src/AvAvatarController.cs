@@ -30,6 +30,7 @@ public class AvAvatarController : MonoBehaviour
 	private Spline			mSpline			= null;
 	private float			mSplineDist		= 0f;
 	private float			mSpeed			= 1f;
+	private bool			mSwitchedOff	= false;
 
 	/// <summary>
 	/// The state data of the avatar's substate.
@@ -94,14 +95,20 @@ public class AvAvatarController : MonoBehaviour
 
 	/// <summary>
 	/// Switched back on (a game switches it off at a round's end and on for the next), the player's
-	/// avatar stands idle, so that it walks again.
+	/// avatar stands idle, so that it walks again. The avatar's object shown again keeps its state.
 	/// </summary>
 	void OnEnable()
 	{
-		if (gameObject == AvAvatar.pObject)
+		if (mSwitchedOff && gameObject == AvAvatar.pObject)
 		{
 			AvAvatar.pState = AvAvatarState.IDLE;
 		}
+		mSwitchedOff = false;
+	}
+
+	void OnDisable()
+	{
+		mSwitchedOff = !enabled;
 	}
 
 	/// <summary>
