@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The arrival in a common level (a hub, the tree house, a game level that needs it): at the level's
 /// start it sets up the avatar, shown, steered and IDLE; switches the level's toolbars on; takes the
-/// loading screen down; reads the slot's ProductData in and makes this level the one Continue loads;
+/// loading screen down; reads the slot's ProductData in and saves this level as the one Continue loads;
 /// then activates the object that a script named in _ActivateObjectOnLoad and sends it OnActivate.
 /// </summary>
 public class CoCommonLevel : MonoBehaviour
@@ -28,6 +28,7 @@ public class CoCommonLevel : MonoBehaviour
 
 		ProductData.Init();
 		ProductData.pInstance.LastScene = Application.loadedLevelName;
+		ProductData.Save();
 
 		if (!string.IsNullOrEmpty(_ActivateObjectOnLoad))
 		{
