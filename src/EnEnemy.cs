@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// An enemy of the roller games. It stands idle until SetWalkSpeed gives it a speed; then it chases
 /// _Target when that comes within _AlertRange and walks back to where it stood when it is out of
-/// range. Touching _Target sends it OnEnemyCollide with this object. TakeHit stuns it for _StunTime,
+/// range. A contact with _Target sends it OnEnemyCollide with this object. TakeHit stuns it for _StunTime,
 /// or knocks it out (hidden) once its health is gone; Revive brings it back.
 /// </summary>
 public class EnEnemy : MonoBehaviour
@@ -19,7 +19,6 @@ public class EnEnemy : MonoBehaviour
 	/// </summary>
 	public Vector3				_AttackForce	= new Vector3(0f, 2f, 8f);
 	public float				_AlertRange		= 8f;
-	public float				_TouchRange		= 1.2f;
 	public float				_StunTime		= 3f;
 	public int					_MaxHealth		= 1;
 	
@@ -27,7 +26,6 @@ public class EnEnemy : MonoBehaviour
 	private float				mWalkSpeed		= 0f;
 	private int					mHealth;
 	private float				mStunTimer		= 0f;
-	private bool				mTouching		= false;
 	private Vector3				mHome;
 	
 	/// <summary>
@@ -99,14 +97,18 @@ public class EnEnemy : MonoBehaviour
 		{
 			pState = EnEnemyState.IDLE;
 		}
-		
-		// One message a contact: it is sent again only after the target has left.
-		bool touching = toTarget <= _TouchRange;
-		if (touching && !mTouching)
+	}
+	
+	/// <summary>
+	/// A contact with the target hits it, once a contact; none while the game is paused (no target)
+	/// or once knocked out.
+	/// </summary>
+	void OnCollisionEnter(Collision inCollision)
+	{
+		if (_Target != null && inCollision.gameObject == _Target && mState != EnEnemyState.DEATH)
 		{
 			_Target.SendMessage("OnEnemyCollide", gameObject, SendMessageOptions.DontRequireReceiver);
 		}
-		mTouching = touching;
 	}
 	
 	private void WalkTo(Vector3 inPos)
@@ -180,7 +182,6 @@ public class EnEnemy : MonoBehaviour
 	{
 		mHealth = _MaxHealth;
 		mStunTimer = 0f;
-		mTouching = false;
 		mState = EnEnemyState.IDLE;
 	}
 }

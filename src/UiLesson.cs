@@ -5,9 +5,10 @@ using UnityEngine;
 /// The lesson menu of a quiz game. It loads its bundle (_BundleURL) and lists the packets of the
 /// lesson table _LessonTableName, in the file _LessonFile of that bundle, one a record, in its
 /// packet menu (a UiLessonScrollMenu), drawn with _PacketSkin in _PacketRect. Choosing a packet
-/// puts its lesson in CmLessonData, shows the load menu (the item "LoadMenu") in place of the list
-/// and starts the game's lesson (_MessageObject gets LessonMenuDone); the game hides the load menu
-/// once its content is in. A locked packet only plays _LockedVO. The item "BackBtn" ends the
+/// puts its lesson in CmLessonData, makes it the active lesson (its row) of the level's
+/// PfRewardSystem, at its gameplay level as difficulty and with the sand dollars saved for it,
+/// shows the load menu (the item "LoadMenu") in place of the list and starts the game's lesson
+/// (_MessageObject gets LessonMenuDone); the game hides the load menu once its content is in. A locked packet only plays _LockedVO. The item "BackBtn" ends the
 /// activity (_MessageObject gets EndActivity).
 /// A lesson table record has tfDisplayName, tfSubject, tfPacket, tfLessonID, tfContentLevel,
 /// tfGamePlayLevel, tfContentFile, tfContentTable, tfAssetBundle, tfMinQuestions (the questions a
@@ -113,6 +114,16 @@ public class UiLesson : UiInterface
 		CmLessonData.pAssetBundleName = GetString(rec, "tfAssetBundle");
 		CmLessonData.pMinQuestionsPerRound = mLessonTable.GetValue<int>(mLessonTable.GetFieldIndex("tfMinQuestions"), rec);
 		CmLessonData.pSetByLessonMenu = true;
+		
+		GameObject rewardObject = GameObject.Find("PfRewardSystem");
+		if (rewardObject != null)
+		{
+			RewardSystem rewards = (RewardSystem)rewardObject.GetComponent(typeof(RewardSystem));
+			rewards.pCurrentActiveLesson = rec;
+			rewards.pCurrentDifficulty = CmLessonData.pGamePlayLevel;
+			rewards.GetWDCount(rec);
+			rewards.GetGDCount(rec);
+		}
 		
 		mPacketMenu.SetVisibility(false);
 		FindItem("LoadMenu").SetVisibility(true);

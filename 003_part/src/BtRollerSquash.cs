@@ -171,8 +171,13 @@ public class BtRollerSquash : RollerSquash
 		float SS = TimeCounter%60;
 		
 		// Seconds are shown rounded up, so 75.3 s shows as "1:16" and the last second still reads
-		// 1 rather than 0.
+		// 1 rather than 0; a 60th second carries into the minutes, so 59.5 s shows as "1:00".
 		SS++;
+		if (SS >= 60)
+		{
+			SS -= 60;
+			MM++;
+		}
 		
 		string SSMM = SS.ToString ();
 		string MMM = MM.ToString ();
@@ -1983,8 +1988,8 @@ public class BtRollerSquash : RollerSquash
 	}
 	
 	/// <summary>
-	/// Destroys the current group and unloads its level. Clearing the name makes a second call skip
-	/// the unload.
+	/// Destroys the current group and unloads its level. The name is kept, so a layout kept for the
+	/// next stage (or round) is loaded again.
 	/// </summary>
 	public void DestroyAndUnloadAnswerGroup()
 	{
@@ -2003,8 +2008,6 @@ public class BtRollerSquash : RollerSquash
         	Debug.Log("DESTROYING THE LEVEL AND MAKING IT NULL " + mCurrentAnswerGroup);
         	Application.UnloadLevelAssets(mAdditiveLevelName, true);
 		    Application.UnloadBundles(mAdditiveLevelName);
-                
-		    mAdditiveLevelName = "";
 		  }
 	}
 	
@@ -2175,8 +2178,8 @@ public class BtRollerSquash : RollerSquash
 						myLevel.IncrementGD(myRewardInfo._IncrGD);
 						 
 						Debug.Log ("GD awarded");
-						mCurrentSandDollarVO = mRoundEndUI._RewardMsgBlueandGoldSandollar._VO;
-						rewardText = mRoundEndUI._RewardMsgBlueandGoldSandollar.text;
+						mCurrentSandDollarVO = (bAwardSandDollar ? mRoundEndUI._RewardMsgBlueandGoldSandollar : mRoundEndUI._RewardMsgGoldSandDollar)._VO;
+						rewardText = (bAwardSandDollar ? mRoundEndUI._RewardMsgBlueandGoldSandollar : mRoundEndUI._RewardMsgGoldSandDollar).text;
 					}
 
 						// Later checks overwrite the message, so an earlier result takes the last

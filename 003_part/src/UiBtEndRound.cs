@@ -72,6 +72,8 @@ public class UiBtEndRound : UiInterface
 				else
 					_BtRollerSquash.EndGame();
 			}
+			// Turned off so the next A press cannot run HandleExit as well.
+			enabled = false;
 		}
 		base.ProcessClicked(item);
 	}
