@@ -8,8 +8,9 @@ using UnityEngine;
 /// puts its lesson in CmLessonData, makes it the active lesson (its row) of the level's
 /// PfRewardSystem, at its gameplay level as difficulty and with the sand dollars saved for it,
 /// shows the load menu (the item "LoadMenu") in place of the list and starts the game's lesson
-/// (_MessageObject gets LessonMenuDone); the game hides the load menu once its content is in. A locked packet only plays _LockedVO. The item "BackBtn" ends the
-/// activity (_MessageObject gets EndActivity).
+/// (_MessageObject gets LessonMenuDone); the game hides the load menu once its content is in. A
+/// locked packet only plays _LockedVO. The item "BackBtn" ends the activity (_MessageObject gets
+/// EndActivity).
 /// A lesson table record has tfDisplayName, tfSubject, tfPacket, tfLessonID, tfContentLevel,
 /// tfGamePlayLevel, tfContentFile, tfContentTable, tfAssetBundle, tfMinQuestions (the questions a
 /// round) and, for a locked packet, tfLocked 1.
