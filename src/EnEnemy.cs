@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// An enemy of the roller games. It stands idle until SetWalkSpeed gives it a speed; then it chases
 /// _Target when that comes within _AlertRange and walks back to where it stood when it is out of
-/// range. A contact with _Target sends it OnEnemyCollide with this object. TakeHit stuns it for _StunTime,
-/// or knocks it out (hidden) once its health is gone; Revive brings it back.
+/// range. A contact with _Target sends it OnEnemyCollide with this object. TakeHit stuns it for
+/// _StunTime, or knocks it out (hidden) once its health is gone; Revive brings it back.
 /// </summary>
 public class EnEnemy : MonoBehaviour
 {
