@@ -6,7 +6,8 @@ using UnityEngine;
 /// lesson table _LessonTableName, in the file _LessonFile of that bundle, one a record, in its
 /// packet menu (a UiLessonScrollMenu), drawn with _PacketSkin in _PacketRect. Choosing a packet
 /// puts its lesson in CmLessonData, makes it the active lesson (its row) of the level's
-/// PfRewardSystem, at its gameplay level as difficulty and with the sand dollars saved for it,
+/// PfRewardSystem (readied for the menu's packets, if the game has not done so), at its gameplay
+/// level as difficulty and with the sand dollars saved for it,
 /// shows the load menu (the item "LoadMenu") in place of the list and starts the game's lesson
 /// (_MessageObject gets LessonMenuDone); the game hides the load menu once its content is in. A
 /// locked packet only plays _LockedVO. The item "BackBtn" ends the activity (_MessageObject gets
@@ -120,6 +121,7 @@ public class UiLesson : UiInterface
 		if (rewardObject != null)
 		{
 			RewardSystem rewards = (RewardSystem)rewardObject.GetComponent(typeof(RewardSystem));
+			rewards.Initialize(mPacketMenu.GetNumItems());
 			rewards.pCurrentActiveLesson = rec;
 			rewards.pCurrentDifficulty = CmLessonData.pGamePlayLevel;
 			rewards.GetWDCount(rec);
