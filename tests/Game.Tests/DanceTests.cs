@@ -32,14 +32,6 @@ public class DanceTests
 		return Driver.pScreen.Any(d => d.mTexture == inTexture && d.mRect.x == inX && d.mRect.y == inY);
 	}
 
-	private static void Tap(string inButton)
-	{
-		Driver.SetButton(inButton, true);
-		Driver.Step(1);
-		Driver.SetButton(inButton, false);
-		Driver.Step(2);
-	}
-
 	/// <summary>BigBand on Easy, Start; A closes the tutorial of the first Start after a load.</summary>
 	private static void PlayBigBand(bool inTutorial)
 	{
@@ -49,7 +41,7 @@ public class DanceTests
 		Driver.Step(1);
 		Assert.Equal(inTutorial, Shown("Dance!"));
 		if (inTutorial)
-			Tap("A");
+			TestGame.Tap("A");
 		Assert.True(Shown("3"));
 	}
 
@@ -150,7 +142,7 @@ public class DanceTests
 		Assert.Equal("DanceScene", Application.loadedLevelName);
 		Assert.True(Shown("You have every gold sand dollar!"));
 		Assert.False(Shown("Song Complete!"));
-		Tap("A");
+		TestGame.Tap("A");
 		Assert.True(Drawn("IcoSandDollarWhite", 180, 66) && Drawn("IcoSandDollarGold", 225, 66));
 
 		TestGame.Click(70, 440);

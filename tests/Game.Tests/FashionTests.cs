@@ -18,14 +18,6 @@ public class FashionTests
 		Driver.Run(1);
 	}
 
-	private static void Tap(string inButton)
-	{
-		Driver.SetButton(inButton, true);
-		Driver.Step(1);
-		Driver.SetButton(inButton, false);
-		Driver.Step(2);
-	}
-
 	/// <summary>Picks the collection of that menu row and goes to its dressing room.</summary>
 	private static void Go(int inRow)
 	{
@@ -109,7 +101,7 @@ public class FashionTests
 		Start();
 		Go(0);
 		Runway();
-		Tap("A");
+		TestGame.Tap("A");
 		Assert.Equal(GameStates.Catwalk, FashionShowMain.pInstance.pGameState);
 		Driver.Run(2);
 
@@ -137,7 +129,7 @@ public class FashionTests
 		Start();
 		Go(0);
 		Runway();
-		Tap("A");
+		TestGame.Tap("A");
 		Driver.Run(1);
 		Driver.Touch("PfAvatar", "PfFsMarker");
 		for (int i = 0; i < 3; i++)
@@ -175,12 +167,12 @@ public class FashionTests
 		Start();
 		Go(0);
 		Runway();
-		Tap("A");
+		TestGame.Tap("A");
 		for (int round = 0; round < 3; round++)
 		{
 			Driver.Run(30);
 			Assert.Equal(GameStates.Judging, FashionShowMain.pInstance.pGameState);
-			Tap("A");
+			TestGame.Tap("A");
 			if (round < 2)
 				Runway();
 		}
@@ -190,9 +182,9 @@ public class FashionTests
 		Assert.True(Shown("IcoSandDollarWhite"));
 
 		// HOME is the console's menu; A, as on the judges' screen, goes back to the collections.
-		Tap("HOME");
+		TestGame.Tap("HOME");
 		Assert.True(Shown("FsResultsBkg"));
-		Tap("A");
+		TestGame.Tap("A");
 		Assert.Equal(GameStates.CollectionMenu, FashionShowMain.pInstance.pGameState);
 		Assert.Contains(Driver.pScreen, d => d.mTexture == "IcoSandDollarWhite" && d.mRect.y == 85f);
 	}

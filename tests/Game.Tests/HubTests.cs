@@ -14,14 +14,6 @@ public class HubGame : MonoBehaviour
 /// the tutorial and completion dialogs that each game level holds.</summary>
 public class HubTests
 {
-	private static void Tap(string inButton)
-	{
-		Driver.SetButton(inButton, true);
-		Driver.Step(1);
-		Driver.SetButton(inButton, false);
-		Driver.Step(2);
-	}
-
 	/// <summary>A story game's slot with ProductData read in; then the hub, as the engine loads it.</summary>
 	private static void ToHub(string inHub, int inDollars, int inGold)
 	{
@@ -157,11 +149,11 @@ public class HubTests
 		Assert.Equal("Push", ((UiText)db.FindItem("TxtTitle")).GetText());
 		Assert.Equal("VoTutPush", Voice());
 
-		Tap("A");
+		TestGame.Tap("A");
 		Assert.Equal("Steer", ((UiText)db.FindItem("TxtTitle")).GetText());
 		Assert.True(WiiMoviePlayer.IsPlaying());
 		Assert.Equal(0, game.mDone);
-		Tap("A");
+		TestGame.Tap("A");
 		Assert.False(game._TutorialDB.active);
 		Assert.Equal(1, game.mDone);
 		Assert.False(UiPauseMenu.pDisablePause);
@@ -183,8 +175,8 @@ public class HubTests
 		Assert.Equal("All the white sand dollars!", ((UiText)dialog.FindItem("TxtRewardMsg")).GetText());
 		Assert.Equal("On", ((UiAnim2D)dialog.FindItem("AniSandDollarWhite")).GetCurrAnimName());
 		Assert.Equal("VoAllWhite", Voice());
-		Tap("A");
-		Tap("A");
+		TestGame.Tap("A");
+		TestGame.Tap("A");
 		Assert.Equal(1, calls);
 		Assert.False(dialog.enabled);
 

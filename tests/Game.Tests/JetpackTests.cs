@@ -6,14 +6,6 @@ using Xunit;
 /// <summary>The jetpack quiz: Mountain Jetpack and Manta Ray, from the lesson menu to the rewards and out.</summary>
 public class JetpackTests
 {
-	private static void Tap(string inButton)
-	{
-		Driver.SetButton(inButton, true);
-		Driver.Step(1);
-		Driver.SetButton(inButton, false);
-		Driver.Step(1);
-	}
-
 	/// <summary>Loads the level, picks the lesson packet at that row of its menu, ends the tutorial with A and lets the intro play.</summary>
 	private static JetpackGame Play(string inLevel, int inRow)
 	{
@@ -31,7 +23,7 @@ public class JetpackTests
 		TestGame.Click(250, 110 + 30 * inRow);
 		Driver.Step(3);
 		Driver.SetPointer(320, 470);
-		Tap("A");
+		TestGame.Tap("A");
 		Driver.Run(6f);
 	}
 
@@ -61,7 +53,7 @@ public class JetpackTests
 	/// <summary>Fires with B and lets the shot touch the object.</summary>
 	private static void Shoot(string inName)
 	{
-		Tap("B");
+		TestGame.Tap("B");
 		Driver.Touch("PfJetProjectile(Clone)", inName);
 		Driver.Step(20);
 	}
@@ -133,7 +125,7 @@ public class JetpackTests
 		Assert.Equal("Incomplete!", Text(stage, "TxtComplete"));
 		Assert.Equal("1", Text(stage, "TxtMineBonus", "TxtMineBonusNum"));
 		// The lost stage ends the round with nothing earned.
-		Tap("A");
+		TestGame.Tap("A");
 		UiInterface round = Screen("UiJetpackGameRound");
 		Assert.True(round.enabled);
 		Assert.Equal("Round Incomplete!", Text(round, "TxtRound"));
@@ -200,7 +192,7 @@ public class JetpackTests
 		{
 			WinStage();
 			Assert.Equal("Complete!", Text(Screen("UiJetpackGameStage"), "TxtComplete"));
-			Tap("A");
+			TestGame.Tap("A");
 			Driver.Run(6f);
 		}
 		UiInterface round = Screen("UiJetpackGameRound");
@@ -209,7 +201,7 @@ public class JetpackTests
 		Assert.Equal("You earned a white and a gold sand dollar!", Text(round, "TxtRewardMsg"));
 		Assert.Equal(1, ProductData.GetGameRewardDollars((int)GameID.JETPACK, 0));
 		Assert.Equal(1, ProductData.GetGameRewardGold((int)GameID.JETPACK, 0));
-		Tap("A");
+		TestGame.Tap("A");
 		Driver.Step(2);
 		Assert.True(menu.enabled);
 
@@ -218,15 +210,15 @@ public class JetpackTests
 		for (int stage = 0; stage < 3; stage++)
 		{
 			WinStage();
-			Tap("A");
+			TestGame.Tap("A");
 			Driver.Run(6f);
 		}
 		Assert.Equal(1, ProductData.GetGameRewardDollars((int)GameID.JETPACK, 1));
-		Tap("A");
+		TestGame.Tap("A");
 		UiCompletionDialog done = GameObject.Find("PfCompletionDialog").GetComponent<UiCompletionDialog>();
 		Assert.True(done.enabled);
 		Assert.Equal("Every gold sand dollar is yours!", done.FindItem("TxtRewardMsg").GetText());
-		Tap("A");
+		TestGame.Tap("A");
 		Driver.Step(2);
 		Assert.False(done.enabled);
 		Assert.True(menu.enabled);
@@ -246,10 +238,10 @@ public class JetpackTests
 		Application.LoadLevel("MountainJetPack");
 		Driver.Step(3);
 		PickPacket(0);
-		Tap("PLUS");
+		TestGame.Tap("PLUS");
 		Assert.True(WiiFrameUpdate.pIsGamePaused);
 		Assert.Equal(0f, Time.timeScale);
-		Tap("B");
+		TestGame.Tap("B");
 		Assert.Null(GameObject.Find("PfJetProjectile(Clone)"));
 		TestGame.Click(320, 310);
 		TestGame.Click(230, 300);

@@ -3,25 +3,17 @@ using Xunit;
 
 public class MendTests
 {
-	private static void Tap(string inButton)
-	{
-		Driver.SetButton(inButton, true);
-		Driver.Step(1);
-		Driver.SetButton(inButton, false);
-		Driver.Step(2);
-	}
-
 	[Fact]
 	public void PlusPausesUnderTheFlagThatTheGameReadsAndPlusAgainResumes()
 	{
 		TestGame.Start("MendPause");
 		Driver.Run(1f);
-		Tap("PLUS");
+		TestGame.Tap("PLUS");
 		// The pause menu sets the flag that WiiFrameUpdate.pIsGamePaused reads: the game is paused.
 		Assert.True(WiiFrameUpdate.pIsGamePaused);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Contains(Driver.pScreen, d => d.mText == "Resume");
-		Tap("PLUS");
+		TestGame.Tap("PLUS");
 		Assert.False(WiiFrameUpdate.pIsGamePaused);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.DoesNotContain(Driver.pScreen, d => d.mText == "Resume");

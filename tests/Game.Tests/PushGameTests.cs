@@ -7,14 +7,6 @@ using Xunit;
 /// played through contacts, results, game over, completion dialog and the way back.</summary>
 public class PushGameTests
 {
-	private static void Tap(string inButton)
-	{
-		Driver.SetButton(inButton, true);
-		Driver.Step(1);
-		Driver.SetButton(inButton, false);
-		Driver.Step(2);
-	}
-
 	private static void Click(float inX, float inY)
 	{
 		TestGame.Click(inX, inY);
@@ -36,23 +28,6 @@ public class PushGameTests
 
 	private static UiPushToolbar Toolbar { get { return UiPushToolbar.pInstance; } }
 
-	/// <summary>From the boot to the main menu (README's start); an empty slot first takes an icon.</summary>
-	private static void ToMainMenu(bool inNewSlot)
-	{
-		Driver.LoadLevel("Startup");
-		Driver.Run(1f);
-		Tap("A");
-		Driver.Run(5f);
-		Tap("A");
-		Click(300, 130);
-		if (inNewSlot)
-		{
-			Click(417, 177);
-			Click(320, 350);
-		}
-		Assert.True(Shown("Drill Mode"));
-	}
-
 	/// <summary>Drill Mode, the game, then Start on its start dialog: the level select.</summary>
 	private static void ToSelect(float inGameY, string inLevel)
 	{
@@ -73,7 +48,7 @@ public class PushGameTests
 		Click(530, 420);
 		Driver.Step(3);
 		Assert.True(Shown("Getting around"));
-		Tap("A");
+		TestGame.Tap("A");
 		Driver.Run(1f);
 	}
 
@@ -99,7 +74,8 @@ public class PushGameTests
 	public void PearlPushFromDrillModeToTheResultsSavesBothSandDollarsWhichTheSelectShowsOnTheNextStart()
 	{
 		string save = TestGame.Start(null, TestGame.pRepo);
-		ToMainMenu(true);
+		TestGame.ToMainMenu();
+		Assert.True(Shown("Drill Mode"));
 		ToSelect(140, "PearlPush");
 		// Ten levels a page, two a row; the scroll buttons page through the 30.
 		Assert.True(Shown("Level 10"));
@@ -127,7 +103,7 @@ public class PushGameTests
 
 		// A: the select, with the level's two sand dollars on.
 		Driver.SetPointer(20, 460);
-		Tap("A");
+		TestGame.Tap("A");
 		Assert.True(Drawn("IcoSandDollarWhite", 245, 113));
 		Assert.True(Drawn("IcoSandDollarGold", 280, 113));
 		Assert.True(Drawn("IcoSandDollarOff", 485, 113));
@@ -140,13 +116,14 @@ public class PushGameTests
 		// The next start reads the slot back: the select shows the dollars earned.
 		string root = TestGame.pRepo;
 		Driver.Setup(Path.Combine(root, "Levels"), Path.Combine(root, "Resources"), save);
-		ToMainMenu(false);
+		TestGame.ToMainMenu();
+		Assert.True(Shown("Drill Mode"));
 		ToSelect(140, "PearlPush");
 		Assert.True(Drawn("IcoSandDollarWhite", 245, 113));
 		Assert.True(Drawn("IcoSandDollarGold", 280, 113));
 
 		// Quit Game from the pause menu restarts the game, with time running.
-		Tap("PLUS");
+		TestGame.Tap("PLUS");
 		Click(320, 310);
 		Click(230, 300);
 		Driver.Step(2);
@@ -224,7 +201,7 @@ public class PushGameTests
 		// Late goals count nothing once the game is over.
 		Driver.Touch("PearlEasy01", "GoalPlane");
 		Assert.Equal("3", Text("PfUiToolbar", "Count"));
-		Tap("A");
+		TestGame.Tap("A");
 		Assert.False(Shown("You didn't earn a sand dollar."));
 		Assert.True(Shown("Level 01"));
 		Assert.Equal(0, ProductData.GetGameRewardDollars((int)GameID.PEARL_PUSH, 0));
@@ -242,12 +219,12 @@ public class PushGameTests
 		Assert.True(Shown("Well done! You earned both sand dollars!"));
 		// A (with the pointer off the results' Go, whose click skips the dialog) shows the completion dialog.
 		Driver.SetPointer(20, 460);
-		Tap("A");
+		TestGame.Tap("A");
 		Assert.True(Shown("You earned every gold sand dollar of Pearl Push!"));
 		Assert.True(Drawn("IcoSandDollarGold", 340, 240));
 		Assert.Equal(1, ProductData.GetDollarCompletionStatus((int)GameID.PEARL_PUSH));
 		Assert.False(Shown("Level 01"));
-		Tap("A");
+		TestGame.Tap("A");
 		Assert.False(Shown("You earned every gold sand dollar of Pearl Push!"));
 		Assert.True(Shown("Level 01"));
 	}

@@ -20,14 +20,6 @@ public class RollerQuizTests
 		Driver.Step(5);
 	}
 
-	private static void TapA()
-	{
-		Driver.SetButton("A", true);
-		Driver.Step(1);
-		Driver.SetButton("A", false);
-		Driver.Step(1);
-	}
-
 	/// <summary>The number of the bubble of the group holding the right (or a wrong) answer.</summary>
 	private static int Bubble(string inGroup, bool inRight)
 	{
@@ -41,7 +33,7 @@ public class RollerQuizTests
 		Driver.Step(2);
 		Driver.Touch("RollerSquashBall", inGroup + "/PfGoal");
 		Driver.Step(2);
-		TapA();
+		TestGame.Tap("A");
 		Driver.Step(3);
 	}
 
@@ -60,7 +52,7 @@ public class RollerQuizTests
 		Load("BubbleTrouble");
 		Assert.True(Drawn("Multiply: easy") && Drawn("Multiply: hard"));
 		PickPacket(0);
-		TapA();
+		TestGame.Tap("A");
 		Driver.Run(6f);
 		// The HUD: the question, the score and the gold target, three hearts.
 		Assert.True(Driver.pScreen.Any(d => d.mText != null && d.mText.EndsWith(" = ?")));
@@ -79,7 +71,7 @@ public class RollerQuizTests
 		Assert.Equal("Stage  1 Complete!", Item("PfUiBtEndStage", "TxtStage"));
 		Assert.Equal("75", Item("PfUiBtEndStage", "TxtTotal", "TxtTotalNum"));
 		// A loads stage 2 in the layout kept from stage 1.
-		TapA();
+		TestGame.Tap("A");
 		Driver.Step(3);
 		Assert.Equal(RoundStatus.PROGRESS, meter.GetRoundStatus(1));
 		Assert.False(TestGame.Logged("additive level still loading"));
@@ -97,7 +89,7 @@ public class RollerQuizTests
 		Assert.Equal(1, ProductData.GetGameRewardGold((int)GameID.BUBBLE_TROUBLE, 0));
 
 		// A: the lesson menu again; a packet, then the HUD's Back and the lesson menu's Back leave for the hub.
-		TapA();
+		TestGame.Tap("A");
 		Assert.True(GameObject.Find("PfUiLesson").GetComponent<UiLesson>().enabled);
 		Driver.Step(3);
 		PickPacket(0);
@@ -116,7 +108,7 @@ public class RollerQuizTests
 		TestGame.Start(null, TestGame.pRepo);
 		BtRollerSquash game = Load("RubbleTrouble");
 		PickPacket(1);
-		TapA();
+		TestGame.Tap("A");
 		Driver.Run(6f);
 		// The hard packet: its group, its lesson and difficulty in the reward system, and its gold target.
 		Assert.NotNull(GameObject.Find("GrpRTHard01"));
@@ -148,7 +140,7 @@ public class RollerQuizTests
 		BtRollerSquash game = Load("BubbleTrouble");
 		game._MaxGoldSandDollars = 1;
 		PickPacket(0);
-		TapA();
+		TestGame.Tap("A");
 		Driver.Run(6f);
 		PlayStage("GrpBTEasy01", false);
 		for (int i = 1; i < 10; i++)
@@ -163,7 +155,7 @@ public class RollerQuizTests
 		TestGame.Click(320, 360);
 		Assert.False(GameObject.Find("PfUiBtEndRound").GetComponent<UiBtEndRound>().enabled);
 		Assert.True(GameObject.Find("PfCompletionDialog").GetComponent<UiCompletionDialog>().enabled);
-		TapA();
+		TestGame.Tap("A");
 		Assert.Equal(1, ProductData.GetDollarCompletionStatus((int)GameID.BUBBLE_TROUBLE));
 		Assert.True(GameObject.Find("PfUiLesson").GetComponent<UiLesson>().enabled);
 

@@ -6,14 +6,6 @@ using Xunit;
 /// <summary>The start on the repo's own levels: logo, splash, the menu's title, the save slots with their icons, the main menu.</summary>
 public class StartTests
 {
-	private static void Tap(string inButton)
-	{
-		Driver.SetButton(inButton, true);
-		Driver.Step(1);
-		Driver.SetButton(inButton, false);
-		Driver.Step(2);
-	}
-
 	private static void Click(float inX, float inY)
 	{
 		TestGame.Click(inX, inY);
@@ -26,7 +18,7 @@ public class StartTests
 		Driver.LoadLevel("Startup");
 		Driver.Run(1f);
 		Assert.True(TestGame.Logged("Intro movie started"));
-		Tap("A");
+		TestGame.Tap("A");
 		Driver.Run(5f);
 		Assert.Equal("GameMenu", Application.loadedLevelName);
 	}
@@ -45,7 +37,7 @@ public class StartTests
 		ToTitle();
 		foreach (string file in new[] { "Icondata.bin", "S1data.bin", "S2data.bin", "S3data.bin" })
 			Assert.True(File.Exists(Path.Combine(save, file)), file);
-		Tap("A");
+		TestGame.Tap("A");
 		Assert.True(Drawn("IcoSaveEmpty", 20, 92));
 		Click(300, 130);
 		Assert.True(Drawn("IcoProfile0", 145, 145));
@@ -61,7 +53,7 @@ public class StartTests
 		Driver.Setup(Path.Combine(root, "Levels"), Path.Combine(root, "Resources"), save);
 		ToTitle();
 		Assert.True(TestGame.Logged("play1 icon = 2"));
-		Tap("A");
+		TestGame.Tap("A");
 		Assert.True(Drawn("IcoProfile2", 20, 92));
 		Assert.True(Drawn("IcoSaveEmpty", 20, 192));
 		Click(300, 130);

@@ -6,28 +6,6 @@ using Xunit;
 /// sequences, the end game and the outro; Continue.</summary>
 public class StoryTests
 {
-	private static void Tap(string inButton)
-	{
-		Driver.SetButton(inButton, true);
-		Driver.Step(1);
-		Driver.SetButton(inButton, false);
-		Driver.Step(2);
-	}
-
-	/// <summary>From the boot to the main menu of save slot 1 (README's start script).</summary>
-	private static void ToMainMenu()
-	{
-		Driver.LoadLevel("Startup");
-		Driver.Run(1f);
-		Tap("A");
-		Driver.Run(5f);
-		Tap("A");
-		TestGame.Click(300, 130);
-		TestGame.Click(417, 177);
-		TestGame.Click(320, 350);
-		Driver.Step(2);
-	}
-
 	/// <summary>Runs until the level is loaded (at most that many seconds).</summary>
 	private static void RunTo(string inLevel, float inSeconds)
 	{
@@ -70,7 +48,7 @@ public class StoryTests
 	public void DoneInTheCreatorPlaysTheIntroOnTheBoatThenTheHubGreetsAndTheNextStartContinuesThere()
 	{
 		TestGame.Start(null, TestGame.pRepo);
-		ToMainMenu();
+		TestGame.ToMainMenu();
 		TestGame.Click(320, 140);
 		RunTo("AvatarCreator", 3f);
 		TestGame.Click(380, 50);
@@ -84,7 +62,7 @@ public class StoryTests
 		Assert.Equal("BoatAttach", AvAvatar.pObject.transform.parent.name);
 		Assert.Equal(AvAvatarState.LIMBO, AvAvatar.pState);
 		Assert.Equal(top, Mesh("Legs/Root_J/Top"));
-		Tap("PLUS");
+		TestGame.Tap("PLUS");
 		Assert.False(WiiFrameUpdate.pIsGamePaused);
 
 		// The hub: the avatar made again, dressed from the save; the NPC's intro voices in turn, the avatar still.
@@ -106,12 +84,12 @@ public class StoryTests
 		Assert.True((AvAvatar.GetPosition() - was).magnitude > 1f);
 
 		// Quit with save (the pause menu), then Story Mode on that slot continues at the hub, without the intro.
-		Tap("PLUS");
+		TestGame.Tap("PLUS");
 		TestGame.Click(320, 310);
 		TestGame.Click(230, 300);
 		RunTo("GameMenu", 4f);
 		Driver.Step(2);
-		Tap("A");
+		TestGame.Tap("A");
 		TestGame.Click(300, 130);
 		TestGame.Click(320, 140);
 		RunTo("IslandHub", 3f);
@@ -147,7 +125,7 @@ public class StoryTests
 		Assert.Contains("Empty", seen);
 		Assert.Equal("", ((UiAnim2D)tanks.FindChildItemAt(1)).GetCurrAnimName());
 
-		Tap("A");
+		TestGame.Tap("A");
 		Assert.False(db.active);
 		Assert.False(RewardSystem.mPlayRewardSequence);
 		Assert.Equal(0, ProductData.GetHeliumSequence());
@@ -167,7 +145,7 @@ public class StoryTests
 		Assert.True(ui.FindItem("RewardClothes").IsVisible());
 		Assert.False(ui.FindItem("RewardMyHouse").IsVisible());
 		Assert.Equal(AvAvatarState.PAUSED, AvAvatar.pState);
-		Tap("A");
+		TestGame.Tap("A");
 		Assert.False(db.active);
 		Assert.False(RewardSystem.mPlayAvatarPartUnlockSequence);
 		Assert.Equal(AvAvatarState.IDLE, AvAvatar.pState);
@@ -187,7 +165,7 @@ public class StoryTests
 		Driver.Run(3.1f);
 		Assert.True(TestGame.Logged("GOT THE TENTH TANK SO PLAY SPECIFIC VO"));
 		Assert.Equal("VoHeliumDBScuba", Voice());
-		Tap("A");
+		TestGame.Tap("A");
 
 		RunTo("IslandHub", 2f);
 		Driver.Step(2);

@@ -7,14 +7,6 @@ using Xunit;
 /// the autosave, HOME, reset and power, the NAND and remote error windows, and the profiles' delete.</summary>
 public class SystemTests
 {
-	private static void Tap(string inButton)
-	{
-		Driver.SetButton(inButton, true);
-		Driver.Step(1);
-		Driver.SetButton(inButton, false);
-		Driver.Step(2);
-	}
-
 	private static void Click(float inX, float inY)
 	{
 		TestGame.Click(inX, inY);
@@ -45,21 +37,14 @@ public class SystemTests
 	{
 		string root = TestGame.pRepo;
 		Driver.Setup(Path.Combine(root, "Levels"), Path.Combine(root, "Resources"), inSave);
-		Driver.LoadLevel("Startup");
-		Driver.Run(1f);
-		Tap("A");
-		Driver.Run(5f);
-		Tap("A");
+		TestGame.ToSlots();
 	}
 
 	/// <summary>The README's start on an empty save folder, to the main menu with slot 1 chosen.</summary>
 	private static string ToMainMenu()
 	{
 		string save = TestGame.Start(null, TestGame.pRepo);
-		ToSlots(save);
-		Click(300, 130);
-		Click(417, 177);
-		Click(320, 350);
+		TestGame.ToMainMenu();
 		Assert.True(Shown("Story Mode"));
 		return save;
 	}
@@ -98,13 +83,13 @@ public class SystemTests
 		Click(320, 140);
 		Driver.Run(3f);
 		Assert.Equal("AvatarCreator", Application.loadedLevelName);
-		Tap("PLUS");
+		TestGame.Tap("PLUS");
 		Assert.True(Shown("Quit Game"));
 		Assert.Equal(0f, Time.timeScale);
 		Click(320, 170);
 		Assert.False(Shown("Quit Game"));
 		Assert.Equal(1f, Time.timeScale);
-		Tap("PLUS");
+		TestGame.Tap("PLUS");
 		Click(320, 310);
 		Assert.True(Shown("Do you want to quit?"));
 		int written = Writes("S1data.bin");
@@ -146,7 +131,7 @@ public class SystemTests
 	public void HomeShowsTheConsolesMenuResetRestartsAndPowerEndsTheRun()
 	{
 		ToMainMenu();
-		Tap("HOME");
+		TestGame.Tap("HOME");
 		Assert.True(TestGame.Logged("HOME menu shown; closed."));
 		Driver.SetResetButton(true);
 		Driver.Step(1);
@@ -171,7 +156,7 @@ public class SystemTests
 		Driver.Run(3f);
 		Assert.True(Shown("The file cannot be used because the data is"));
 		Driver.Run(2f);
-		Tap("A");
+		TestGame.Tap("A");
 		Driver.Step(2);
 		Assert.Equal(1, Writes("S1data.bin"));
 		Assert.False(Shown("The file cannot be used"));
@@ -183,7 +168,7 @@ public class SystemTests
 		Driver.LoadLevel("Startup");
 		Driver.Run(2f);
 		Assert.True(Shown("The file cannot be used because the data is"));
-		Tap("A");
+		TestGame.Tap("A");
 		Assert.Equal(1, Writes("Icondata.bin"));
 		Assert.False(Shown("The file cannot be used"));
 		Driver.Run(12f);
@@ -193,7 +178,7 @@ public class SystemTests
 		Driver.Setup(Path.Combine(root, "Levels"), Path.Combine(root, "Resources"), save);
 		Driver.LoadLevel("Startup");
 		Driver.Run(2f);
-		Tap("B");
+		TestGame.Tap("B");
 		Assert.True(Driver.pEnded);
 
 		// A full NAND: NAND_02; A goes to the data management.
@@ -203,7 +188,7 @@ public class SystemTests
 		Driver.Run(2f);
 		Assert.True(Shown("There is not enough available space"));
 		Driver.Run(2f);
-		Tap("A");
+		TestGame.Tap("A");
 		Assert.True(TestGame.Logged("The console goes to its data management."));
 		Assert.True(Driver.pEnded);
 		File.Delete(Path.Combine(full, "f.bin"));
@@ -230,13 +215,13 @@ public class SystemTests
 		// MINUS over empty slot 2: nothing to delete, slot 1 stays chosen.
 		Driver.SetPointer(300, 230);
 		Driver.Step(2);
-		Tap("MINUS");
+		TestGame.Tap("MINUS");
 		Assert.False(Shown("Delete this save?"));
 		Assert.Equal(1, UiProfiles.pSlotIdx);
 		// MINUS over slot 1, Yes: the slot and the icon file are written, the slot shows empty.
 		Driver.SetPointer(300, 130);
 		Driver.Step(2);
-		Tap("MINUS");
+		TestGame.Tap("MINUS");
 		Assert.True(Shown("Delete this save?"));
 		Click(230, 300);
 		Driver.Run(1f);

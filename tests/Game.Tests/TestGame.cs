@@ -50,6 +50,40 @@ public static class TestGame
 		Driver.Step(1);
 	}
 
+	/// <summary>Presses a remote button for one frame, as the host's tap does, then lets a frame more run.</summary>
+	public static void Tap(string inButton)
+	{
+		Driver.SetButton(inButton, true);
+		Driver.Step(1);
+		Driver.SetButton(inButton, false);
+		Driver.Step(2);
+	}
+
+	/// <summary>From the boot to the save slots (the README's start): the logo skipped with A, the splash, the
+	/// loading screen into GameMenu, its title.</summary>
+	public static void ToSlots()
+	{
+		Driver.LoadLevel("Startup");
+		Driver.Run(1f);
+		Tap("A");
+		Driver.Run(5f);
+		Tap("A");
+	}
+
+	/// <summary>On to the main menu of save slot 1; an empty slot first takes the third icon.</summary>
+	public static void ToMainMenu()
+	{
+		ToSlots();
+		Click(300, 130);
+		Driver.Step(1);
+		if (!Driver.pScreen.Any(d => d.mText == "Story Mode"))
+		{
+			Click(417, 177);
+			Click(320, 350);
+			Driver.Step(1);
+		}
+	}
+
 	/// <summary>Whether a log line contains the text.</summary>
 	public static bool Logged(string inText) { return Driver.pLog.Any(l => l.Contains(inText)); }
 }
