@@ -67,13 +67,24 @@ public class SystemTests
 		Type("Clear Avatar Parts");
 		Assert.True(Shown("Avatar parts cleared"));
 		Key("`");
-		// One console, kept across the level change.
+		// One console, kept across the level changes; in a hub the avatar is set up.
 		Click(320, 140);
 		Driver.Run(3f);
-		Assert.Equal("AvatarCreator", Application.loadedLevelName);
+		Application.LoadLevel("IslandHub");
+		Driver.Run(2f);
 		Assert.Single(Object.FindObjectsOfType(typeof(UiConsole)));
 		Key("`");
 		Assert.True(Shown("Avatar parts cleared"));
+		Type("Teleport Avatar To NPC Nobody");
+		Assert.True(Shown("ERROR: Can't find Nobody"));
+		Type("Teleport Avatar To Position 1,0,2");
+		Type("Get Avatar Position");
+		Assert.True(Shown("Avatar position (1.0, 0.0, 2.0)"));
+		int written = Writes("S1data.bin");
+		Type("Save Avatar Data");
+		Assert.True(Shown("Save avatar data request posted."));
+		Driver.Run(121f);
+		Assert.Equal(written + 1, Writes("S1data.bin"));
 	}
 
 	[Fact]
