@@ -114,8 +114,7 @@ public class PushGameTests
 		Assert.True(TestGame.Logged("TRANSITION FROM: PearlPush, TO: ScubaHub"));
 
 		// The next start reads the slot back: the select shows the dollars earned.
-		string root = TestGame.pRepo;
-		Driver.Setup(Path.Combine(root, "Levels"), Path.Combine(root, "Resources"), save);
+		TestGame.Start(null, TestGame.pRepo, save);
 		TestGame.ToMainMenu();
 		Assert.True(Shown("Drill Mode"));
 		ToSelect(140, "PearlPush");

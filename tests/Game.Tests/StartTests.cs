@@ -49,8 +49,7 @@ public class StartTests
 		Assert.True(TestGame.Logged("SaveWiiUserIconData"));
 
 		// The next start reads the icon file: slot 1 shows its icon, and a used slot goes straight to the main menu.
-		string root = TestGame.pRepo;
-		Driver.Setup(Path.Combine(root, "Levels"), Path.Combine(root, "Resources"), save);
+		TestGame.Start(null, TestGame.pRepo, save);
 		ToTitle();
 		Assert.True(TestGame.Logged("play1 icon = 2"));
 		TestGame.Tap("A");

@@ -32,14 +32,6 @@ public class SystemTests
 
 	private static int Writes(string inFile) { return Driver.pLog.Count(l => l == "NAND: wrote " + inFile + " (131072 bytes)."); }
 
-	/// <summary>A new run on the save folder: the start, the title and the save slots.</summary>
-	private static void ToSlots(string inSave)
-	{
-		string root = TestGame.pRepo;
-		Driver.Setup(Path.Combine(root, "Levels"), Path.Combine(root, "Resources"), inSave);
-		TestGame.ToSlots();
-	}
-
 	/// <summary>The README's start on an empty save folder, to the main menu with slot 1 chosen.</summary>
 	private static string ToMainMenu()
 	{
@@ -160,8 +152,8 @@ public class SystemTests
 		string save = ToMainMenu();
 		// A corrupted slot: NAND_07 when Story Mode loads it; A rewrites the slot.
 		File.WriteAllBytes(Path.Combine(save, "S1data.bin"), new byte[200]);
-		string root = TestGame.pRepo;
-		ToSlots(save);
+		TestGame.Start(null, TestGame.pRepo, save);
+		TestGame.ToSlots();
 		Click(300, 130);
 		Click(320, 140);
 		Driver.Run(3f);
@@ -175,8 +167,7 @@ public class SystemTests
 
 		// A corrupted icon file: NAND_07 over the splash; A writes the file anew and the game goes on.
 		File.WriteAllBytes(Path.Combine(save, "Icondata.bin"), new byte[200]);
-		Driver.Setup(Path.Combine(root, "Levels"), Path.Combine(root, "Resources"), save);
-		Driver.LoadLevel("Startup");
+		TestGame.Start("Startup", TestGame.pRepo, save);
 		Driver.Run(2f);
 		Assert.True(Shown("The file cannot be used because the data is"));
 		TestGame.Tap("A");
@@ -186,8 +177,7 @@ public class SystemTests
 		Assert.Equal("GameMenu", Application.loadedLevelName);
 		// B on the same window leaves for the console's menu.
 		File.WriteAllBytes(Path.Combine(save, "Icondata.bin"), new byte[200]);
-		Driver.Setup(Path.Combine(root, "Levels"), Path.Combine(root, "Resources"), save);
-		Driver.LoadLevel("Startup");
+		TestGame.Start("Startup", TestGame.pRepo, save);
 		Driver.Run(2f);
 		TestGame.Tap("B");
 		Assert.True(Driver.pEnded);

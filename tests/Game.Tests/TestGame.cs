@@ -28,13 +28,14 @@ public static class TestGame
 
 	private static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string inPath = "") { return Path.GetDirectoryName(inPath); }
 
-	/// <summary>A new run with an empty save folder; loads the level if one is named.</summary>
-	public static string Start(string inLevel, string inRoot = null)
+	/// <summary>A new run with an empty save folder, or on the save folder given (the next start of the
+	/// console); loads the level if one is named.</summary>
+	public static string Start(string inLevel, string inRoot = null, string inSave = null)
 	{
 		Assembly.Load("Game");
 		Driver.RefreshTypes();
 		string root = inRoot ?? pData;
-		string save = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
+		string save = inSave ?? Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
 		Driver.Setup(Path.Combine(root, "Levels"), Path.Combine(root, "Resources"), save);
 		if (inLevel != null) Driver.LoadLevel(inLevel);
 		return save;
