@@ -60,6 +60,7 @@ namespace UnityEngine
 			Sync();
 			AnimationState s = mClip != null ? Find(mClip.name) : null;
 			if (s == null) return false;
+			DropWaiting(s, inMode);
 			PlayState(s, inMode);
 			return true;
 		}
@@ -73,6 +74,7 @@ namespace UnityEngine
 			Sync();
 			AnimationState s = FindOrReport(inName);
 			if (s == null) return false;
+			DropWaiting(s, inMode);
 			PlayState(s, inMode);
 			return true;
 		}
@@ -87,7 +89,9 @@ namespace UnityEngine
 		{
 			Sync();
 			AnimationState s = FindOrReport(inName);
-			if (s != null) CrossFadeState(s, inFadeLength, inMode);
+			if (s == null) return;
+			DropWaiting(s, inMode);
+			CrossFadeState(s, inFadeLength, inMode);
 		}
 
 		/// <summary>Queues a copy of the state that fades in over 0.3 s once the others have stopped.</summary>
@@ -114,6 +118,7 @@ namespace UnityEngine
 			if (inQueue == QueueMode.PlayNow)
 			{
 				copy.mWaiting = false;
+				DropWaiting(copy, inMode);
 				CrossFadeState(copy, inFadeLength, inMode);
 			}
 			else StartQueued();
@@ -254,6 +259,13 @@ namespace UnityEngine
 				q.mWaiting = false;
 				CrossFadeState(q, q.mQueueFade, q.mQueuePlayMode);
 			}
+		}
+
+		/// <summary>Drops the queued copies still waiting in the layers that a Play or CrossFade of the state stops (not when a queued copy starts in its turn).</summary>
+		private void DropWaiting(AnimationState inState, PlayMode inMode)
+		{
+			foreach (AnimationState o in mStates.ToArray())
+				if (o.mWaiting && (inMode == PlayMode.StopAll || o.mLayer == inState.mLayer)) StopState(o);
 		}
 
 		private void PlayState(AnimationState inState, PlayMode inMode)

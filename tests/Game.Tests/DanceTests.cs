@@ -150,7 +150,7 @@ public class DanceTests
 		Assert.Equal("Startup", Application.loadedLevelName);
 		NewGameSaveData game = (NewGameSaveData)new NewGameSaveData().LoadGameSaveData(File.ReadAllBytes(Path.Combine(save, "S1data.bin")));
 		ProductDataGameSatatus dance = game.pProductData.GameSatatusArray.Single(g => g.GameName == (int)GameID.DANCE_SCENE && g.GameLevel == 0);
-		Assert.Equal(1, dance.DollarReward);
+		Assert.Equal(10, dance.DollarReward);
 		Assert.Equal(1, dance.GoldReward);
 		Assert.Equal(2, dance.DollarsCompletion);
 	}

@@ -232,4 +232,22 @@ public class EngineTests
 		Assert.InRange(plain.mFixedSteps, 49, 50);
 		Assert.Equal(0.02f, plain.mFixedDelta, 4);
 	}
+
+	[Fact]
+	public void APlayNowCrossFadeDropsTheCopiesWaitingInItsLayerAndKeepsThoseOfAnother()
+	{
+		TestGame.Start(null);
+		Animation anim = new GameObject("Model").AddComponent<Animation>();
+		foreach (string clip in new[] { "Walk", "Idle", "Pose", "Wave" }) anim.AddClip(new AnimationClip { name = clip }, clip);
+		anim["Walk"].wrapMode = WrapMode.Loop;
+		anim["Wave"].layer = 1;
+		anim.Play("Walk");
+		// Both copies wait behind the looping walk; the pose, cross-faded in at once, drops the idle of its layer.
+		anim.CrossFadeQueued("Idle", 0.1f, QueueMode.CompleteOthers);
+		anim.CrossFadeQueued("Wave", 0.1f, QueueMode.CompleteOthers);
+		anim.CrossFadeQueued("Pose", 0.2f, QueueMode.PlayNow);
+		Driver.Run(1.5f);
+		Assert.False(anim.IsPlaying("Idle"));
+		Assert.True(anim.IsPlaying("Wave"));
+	}
 }

@@ -162,6 +162,25 @@ public class FashionTests
 	}
 
 	[Fact]
+	public void ARoundPosedAtTheMarkerReachesTheJudgesAndSoDoesTheNext()
+	{
+		Start();
+		Go(0);
+		Runway();
+		TestGame.Tap("A");
+		for (int round = 0; round < 2; round++)
+		{
+			Driver.Run(1);
+			Driver.Touch("PfAvatar", "PfFsMarker");
+			Driver.Run(30);
+			Assert.Equal(GameStates.Judging, FashionShowMain.pInstance.pGameState);
+			TestGame.Tap("A");
+			Driver.Untouch("PfAvatar", "PfFsMarker");
+			Runway();
+		}
+	}
+
+	[Fact]
 	public void ThreeRoundsEarnTheWhiteSandDollarAndAClosesTheResults()
 	{
 		Start();
@@ -177,7 +196,7 @@ public class FashionTests
 				Runway();
 		}
 		Assert.Equal(GameStates.ResultsScreen, FashionShowMain.pInstance.pGameState);
-		Assert.Equal(1, ProductData.GetGameRewardDollars((int)GameID.FASHION_SHOW, 0));
+		Assert.Equal(10, ProductData.GetGameRewardDollars((int)GameID.FASHION_SHOW, 0));
 		Assert.Equal(0, ProductData.GetGameRewardGold((int)GameID.FASHION_SHOW, 0));
 		Assert.True(Shown("IcoSandDollarWhite"));
 

@@ -199,7 +199,7 @@ public class JetpackTests
 		Assert.Equal("Round Complete!", Text(round, "TxtRound"));
 		Assert.Equal("750", Text(round, "TxtCoinNum"));
 		Assert.Equal("You earned a white and a gold sand dollar!", Text(round, "TxtRewardMsg"));
-		Assert.Equal(1, ProductData.GetGameRewardDollars((int)GameID.JETPACK, 0));
+		Assert.Equal(10, ProductData.GetGameRewardDollars((int)GameID.JETPACK, 0));
 		Assert.Equal(1, ProductData.GetGameRewardGold((int)GameID.JETPACK, 0));
 		TestGame.Tap("A");
 		Driver.Step(2);
@@ -213,7 +213,7 @@ public class JetpackTests
 			TestGame.Tap("A");
 			Driver.Run(6f);
 		}
-		Assert.Equal(1, ProductData.GetGameRewardDollars((int)GameID.JETPACK, 1));
+		Assert.Equal(10, ProductData.GetGameRewardDollars((int)GameID.JETPACK, 1));
 		TestGame.Tap("A");
 		UiCompletionDialog done = GameObject.Find("PfCompletionDialog").GetComponent<UiCompletionDialog>();
 		Assert.True(done.enabled);

@@ -50,6 +50,8 @@ public class RollerQuizTests
 	{
 		TestGame.Start(null, TestGame.pRepo);
 		Load("BubbleTrouble");
+		// 40 dollars held: the won lesson adds its increment (the level's 10), and 50 make the first tank.
+		ProductData.pInstance.Dollars = 40;
 		Assert.True(Drawn("Multiply: easy") && Drawn("Multiply: hard"));
 		PickPacket(0);
 		TestGame.Tap("A");
@@ -83,10 +85,13 @@ public class RollerQuizTests
 		Assert.True(GameObject.Find("PfUiBtEndRound").GetComponent<UiBtEndRound>().enabled);
 		Assert.Equal("750", Item("PfUiBtEndRound", "TxtTotal", "TxtTotalNum"));
 		Assert.Equal("You won a blue and a gold sand dollar!", Item("PfUiBtEndRound", "TxtRewardMsg"));
-		Assert.Equal("1", Item("PfUiBtEndRound", "AniSandDollarBlue", "TxtBlueNum"));
+		Assert.Equal("10", Item("PfUiBtEndRound", "AniSandDollarBlue", "TxtBlueNum"));
 		Assert.Equal("1", Item("PfUiBtEndRound", "AniSandDollarGold", "TxtGoldNum"));
-		Assert.Equal(1, ProductData.GetGameRewardDollars((int)GameID.BUBBLE_TROUBLE, 0));
+		Assert.Equal(10, ProductData.GetGameRewardDollars((int)GameID.BUBBLE_TROUBLE, 0));
 		Assert.Equal(1, ProductData.GetGameRewardGold((int)GameID.BUBBLE_TROUBLE, 0));
+		Assert.Equal(50, ProductData.pInstance.Dollars);
+		Assert.Equal(1, ProductData.GetHeliumTanks());
+		Assert.True(RewardSystem.mPlayRewardSequence);
 
 		// A: the lesson menu again; a packet, then the HUD's Back and the lesson menu's Back leave for the hub.
 		TestGame.Tap("A");
@@ -169,6 +174,6 @@ public class RollerQuizTests
 		}
 		Assert.Equal("You have this gold sand dollar already.", Item("PfUiBtEndRound", "TxtRewardMsg"));
 		Assert.Equal(1, ProductData.GetGameRewardGold((int)GameID.BUBBLE_TROUBLE, 0));
-		Assert.Equal(1, ProductData.GetGameRewardDollars((int)GameID.BUBBLE_TROUBLE, 0));
+		Assert.Equal(10, ProductData.GetGameRewardDollars((int)GameID.BUBBLE_TROUBLE, 0));
 	}
 }

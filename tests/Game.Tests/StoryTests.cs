@@ -55,6 +55,8 @@ public class StoryTests
 		TestGame.Click(485, 180);
 		string top = Mesh("Legs/Root_J/Top");
 		Assert.NotEqual("HawaiianShirt", top);
+		TestGame.Click(590, 50);
+		TestGame.Click(485, 180);
 
 		TestGame.Click(570, 422);
 		RunTo("AdvWii_Intro", 2f);
@@ -69,6 +71,7 @@ public class StoryTests
 		RunTo("IslandHub", 8f);
 		Driver.Run(1f);
 		Assert.Equal(top, Mesh("Legs/Root_J/Top"));
+		Assert.Equal("TopHat", Mesh("Legs/Root_J/Top/Root_Con/Spine01_J/Spine02_J/Spine03_J/Neck_J/Head_Con/Hat"));
 		Assert.Equal("IslandHub", ProductData.pInstance.LastScene);
 		Assert.Equal("VoIhIntro01", Voice());
 		Assert.False(AvAvatar.pInputEnabled);
