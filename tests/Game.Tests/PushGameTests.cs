@@ -41,25 +41,26 @@ public class PushGameTests
 		Assert.True(Shown("1 to 10"));
 	}
 
-	/// <summary>Level 01 from the select: the navigation tutorial (A ends it), then the game's own tutorial.</summary>
-	private static void PlayFirstLevel()
+	/// <summary>Level 01 from the select: the navigation tutorial (A ends it), then the seconds given; the
+	/// default lets the game's own tutorial, two steps of a 3 s voice each, end and the clock run a second.</summary>
+	private static void PlayFirstLevel(float inSeconds = 7f)
 	{
 		Click(190, 120);
 		Click(530, 420);
 		Driver.Step(3);
 		Assert.True(Shown("Getting around"));
 		TestGame.Tap("A");
-		Driver.Run(1f);
+		Driver.Run(inSeconds);
 	}
 
 	/// <summary>Straight into the level, as the engine loads it, and through its first level's tutorials.</summary>
-	private static void StartAt(string inLevel)
+	private static void StartAt(string inLevel, float inSeconds = 7f)
 	{
 		TestGame.Start(null, TestGame.pRepo);
 		Application.LoadLevel(inLevel);
 		Driver.Step(2);
 		Click(320, 360);
-		PlayFirstLevel();
+		PlayFirstLevel(inSeconds);
 	}
 
 	private static void PressUp(int inFrames)
@@ -250,10 +251,17 @@ public class PushGameTests
 	[Fact]
 	public void DodoEggPushPlaysItsOwnTutorialsSoItsClockRunsAndBackGoesToTheIslandHub()
 	{
-		StartAt("EggPush");
+		StartAt("EggPush", 1f);
 		Assert.True(TestGame.Logged("mAdditiveLevelName: GrpEggPushEasy01"));
 		Assert.True(ProductData.TutorialComplete("tnEggPushFirstTime"));
-		Driver.Run(2f);
+		// Each step's text is drawn while its voice plays; the clock waits for the last step's end.
+		Assert.True(Shown("Push the dodo eggs into the nest."));
+		Driver.Run(3f);
+		Assert.False(Shown("Push the dodo eggs into the nest."));
+		Assert.True(Shown("Watch the radar to find them."));
+		Assert.Equal("01:00", Text("PfUiToolbar", "Time"));
+		Driver.Run(5f);
+		Assert.False(Shown("Watch the radar to find them."));
 		Assert.Equal("00:57", Text("PfUiToolbar", "Time"));
 		Click(50, 30);
 		Assert.True(Shown("Level 01"));

@@ -55,7 +55,8 @@ public class RollerQuizTests
 		Assert.True(Drawn("Multiply: easy") && Drawn("Multiply: hard"));
 		PickPacket(0);
 		TestGame.Tap("A");
-		Driver.Run(6f);
+		// The packet's tutorial, two 3 s voices, then the stage's prompt and its question.
+		Driver.Run(12f);
 		// The HUD: the question, the score and the gold target, three hearts.
 		Assert.True(Driver.pScreen.Any(d => d.mText != null && d.mText.EndsWith(" = ?")));
 		Assert.True(Drawn("0") && Drawn("500"));
@@ -98,7 +99,7 @@ public class RollerQuizTests
 		Assert.True(GameObject.Find("PfUiLesson").GetComponent<UiLesson>().enabled);
 		Driver.Step(3);
 		PickPacket(0);
-		Driver.Run(6f);
+		Driver.Run(12f);
 		Assert.True(Drawn("0") && Drawn("500"));
 		TestGame.Click(605, 445);
 		Assert.True(Drawn("Multiply: easy"));
@@ -114,7 +115,7 @@ public class RollerQuizTests
 		BtRollerSquash game = Load("RubbleTrouble");
 		PickPacket(1);
 		TestGame.Tap("A");
-		Driver.Run(6f);
+		Driver.Run(12f);
 		// The hard packet: its group, its lesson and difficulty in the reward system, and its gold target.
 		Assert.NotNull(GameObject.Find("GrpRTHard01"));
 		RewardSystem rewards = GameObject.Find("PfRewardSystem").GetComponent<RewardSystem>();
@@ -146,7 +147,7 @@ public class RollerQuizTests
 		game._MaxGoldSandDollars = 1;
 		PickPacket(0);
 		TestGame.Tap("A");
-		Driver.Run(6f);
+		Driver.Run(12f);
 		PlayStage("GrpBTEasy01", false);
 		for (int i = 1; i < 10; i++)
 		{
@@ -167,7 +168,7 @@ public class RollerQuizTests
 		// A later visit: the gold saved for the packet is not given again; the blue is new.
 		Load("BubbleTrouble");
 		PickPacket(0);
-		Driver.Run(6f);
+		Driver.Run(12f);
 		for (int i = 0; i < 10; i++)
 		{
 			PlayStage("GrpBTEasy01", true);
