@@ -15,9 +15,10 @@ public class NS_Sound : MonoBehaviour {
 	public static int PlayFX (AudioClip fxClip, bool loop) {
 		int channel = 0;
 		if (fx_channel == null) {
-			// With no channels configured the clip plays at the camera's position and 0 is
-			// returned, which callers cannot tell apart from channel 0.
+			// With no channels configured the clip plays at the camera's position and -1 is
+			// returned, since no channel holds it.
 			AudioSource.PlayClipAtPoint(fxClip, Camera.main.transform.position);
+			channel = NS_Sound.channel_invalid;
 		} else {
 			for(int i=0; i<fx_channel.Length; i++) {	
 				if (fx_channel[i].isPlaying == false) {
