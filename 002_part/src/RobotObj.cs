@@ -689,10 +689,10 @@ public class RobotObj : MonoBehaviour
 		}
 		
 		// save face adjustment
-		partString += GetEyePosition().ToString();		
+		partString += GetEyePosition().ToString( System.Globalization.CultureInfo.InvariantCulture );		
 		partString += ",";		
 		
-		partString += GetMouthPosition().ToString();		
+		partString += GetMouthPosition().ToString( System.Globalization.CultureInfo.InvariantCulture );		
 		
 		Debug.Log( "Saved part list: " + partString );									
 
@@ -763,6 +763,9 @@ public class RobotObj : MonoBehaviour
 			SetPart( k, partVar, false );		
 		}
 		
+		// Runs postponed swaps now so the offsets below reach the final eyes and mouth parts.
+		LateUpdate();
+		
 		// If the saved eye offset is missing or unparsable, the current offset is kept, though it
 		// is still multiplied by the scale.
 		var part_offset = GetEyePosition();
@@ -770,7 +773,7 @@ public class RobotObj : MonoBehaviour
 		{
 			try 
 			{
-				part_offset = System.Convert.ToSingle( partStringList[NS_Robot.part_type_count] );
+				part_offset = System.Convert.ToSingle( partStringList[NS_Robot.part_type_count], System.Globalization.CultureInfo.InvariantCulture );
 			} 
 			catch( System.Exception )
 			{
@@ -784,7 +787,7 @@ public class RobotObj : MonoBehaviour
 		{
 			try 
 			{
-				part_offset = System.Convert.ToSingle( partStringList[NS_Robot.part_type_count+1] );
+				part_offset = System.Convert.ToSingle( partStringList[NS_Robot.part_type_count+1], System.Globalization.CultureInfo.InvariantCulture );
 			} 
 			catch( System.Exception )
 			{
