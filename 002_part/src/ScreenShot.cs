@@ -42,6 +42,7 @@ UnityEngine.Object.Destroy(((UnityEngine.Object)(rt)));
 ((UnityEngine.Component)(this)).camera.farClipPlane = normalfarClip;
 UnityEngine.QualitySettings.currentLevel = qLevel;
 byte[] bytes = ((byte[])(screenShot.EncodeToPNG()));
+UnityEngine.Object.Destroy(((UnityEngine.Object)(screenShot)));
 if ((!System.IO.Directory.Exists((Boo.Lang.Runtime.RuntimeServices.op_Addition(UnityEngine.Application.dataPath,@"/../screenshots")))))
 {
 System.IO.Directory.CreateDirectory((Boo.Lang.Runtime.RuntimeServices.op_Addition(UnityEngine.Application.dataPath,@"/../screenshots")));}
