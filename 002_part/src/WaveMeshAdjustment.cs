@@ -16,7 +16,7 @@ UnityEngine.RaycastHit rayh;
 rayh = new UnityEngine.RaycastHit();
 int lcv = (int)1;
 // The bound keeps lcv in range, so an odd vertex count leaves the last vertex untouched.
-for (; (lcv < (UnityScript.Lang.Extensions.get_length(((System.Array)(vertices))) - 1)); lcv = (lcv + 2))
+for (; (lcv < UnityScript.Lang.Extensions.get_length(((System.Array)(vertices)))); lcv = (lcv + 2))
 {
 UnityEngine.Vector3 sidetoside = (vertices[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(((System.Array)(vertices)),(lcv - 1))] - vertices[Boo.Lang.Runtime.RuntimeServices.NormalizeArrayIndex(((System.Array)(vertices)),lcv)]);
 UnityEngine.Vector3 TransformedDirection = tr.TransformDirection(sidetoside);
