@@ -124,11 +124,17 @@ public class SnChannel : MonoBehaviour, SnIChannel
 		if (channel == null || (channel.mPlaying && !inForce && inPriority < channel.mPriority))
 			return null;
 
+		GameObject stoppedObject = channel.mPlaying ? channel.mEventObject : null;
+		AudioClip stoppedClip = channel.pAudioSource.clip;
+		channel.mEventObject = null;
 		channel.Stop();
 		channel.mClipQueue = inClips;
 		channel.mPriority = inPriority;
 		channel.mEventObject = inEventObject;
 		channel.Play();
+		// The taken sound's object hears of the stop once the new sound plays, so that a sound it
+		// plays in its turn is not overwritten.
+		channel.SendEvent(stoppedObject, SnEventType.STOP, stoppedClip);
 		return channel;
 	}
 

@@ -774,7 +774,7 @@ public class BtRollerSquash : RollerSquash
 		{
 			string url = mContent.pQuestionList[mCurrentQuestionNum].pDisplayArea.pImage["128x128"];
 			
-			Texture imageGood = (Texture)mAssets.Load(url);
+			Texture imageGood = (mAssets != null) ? (Texture)mAssets.Load(url) : null;
 			Debug.Log("ADDING THE TEXTURE TO THE DISPLAY AREA " + mCurrentQuestionNum + " - " + url + " - " + imageGood);
 			
 			mDisplayAreaImage.SetTexture(imageGood);
@@ -789,7 +789,7 @@ public class BtRollerSquash : RollerSquash
         mQuestionPromptVOs = new AudioClip[hostPromptVOs.Count];
         for (int k = 0; k < hostPromptVOs.Count; k++)
         {
-             mQuestionPromptVOs[k] = (AudioClip)mAssets.Load(hostPromptVOs[k]);
+             mQuestionPromptVOs[k] = (mAssets != null) ? (AudioClip)mAssets.Load(hostPromptVOs[k]) : null;
              if (mQuestionPromptVOs[k] == null)
              {
 	             Debug.LogError("!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*!*");
@@ -807,7 +807,7 @@ public class BtRollerSquash : RollerSquash
             {
                List<string> negFeedbacks = mContent.pQuestionList[mCurrentQuestionNum].pPrompt.pNegFeedback[nIndex]["Host"];
                nIndex = mRand.Next(0, negFeedbacks.Count);
-               mNegativePromptVO = (AudioClip)mAssets.Load(negFeedbacks[nIndex]);
+               mNegativePromptVO = (mAssets != null) ? (AudioClip)mAssets.Load(negFeedbacks[nIndex]) : null;
             }
      } 	
 	}
@@ -971,7 +971,7 @@ public class BtRollerSquash : RollerSquash
 				if ((mContent.pQuestionList[mCurrentQuestionNum].pAnswerList[i].pImage).ContainsKey("128x128"))
 				{		
 			         string url = mContent.pQuestionList[mCurrentQuestionNum].pAnswerList[i].pImage["128x128"];
-			         Texture imageGood = (Texture)mAssets.Load(url);
+			         Texture imageGood = (mAssets != null) ? (Texture)mAssets.Load(url) : null;
 			         // When the image is missing from the bundle, its path is drawn as text
 			         // instead.
 			         if (imageGood == null)
@@ -1033,7 +1033,7 @@ public class BtRollerSquash : RollerSquash
            	   		int nStr = mRand.Next(0, VOs.Count);
            	   		
 	               	ansObj.mProximityVO = null;
-		              	ansObj.mProximityVO = (AudioClip)mAssets.Load(VOs[nStr]);
+		              	ansObj.mProximityVO = (mAssets != null) ? (AudioClip)mAssets.Load(VOs[nStr]) : null;
 		              	
 		              	if (!bTextureOk)
 		              	{
@@ -1888,8 +1888,6 @@ public class BtRollerSquash : RollerSquash
     private void SetVOToPlayAFterSFX(AudioClip PlayVOs, float WaitTime)
     {
     	mNextVO = PlayVOs;
-    	
-    	WaitTime = PlayVOs.length + 0.2f;
     	
     	mWaitForVOTime = WaitTime/1000;
     	mWaitForVOPlay = true;

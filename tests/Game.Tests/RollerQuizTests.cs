@@ -63,7 +63,12 @@ public class RollerQuizTests
 		Assert.Equal(3, Driver.pScreen.Count(d => d.mTexture == "IcoBtHeart"));
 
 		Driver.Touch("RollerSquashBall", "GrpBTEasy01/Answers/PfAnswer" + Bubble("GrpBTEasy01", true));
+		// The right answer's voice waits half a second for its sound, then plays.
+		SnIChannel voice = SnChannel.FindChannel("VO_Pool", "VOChannel");
+		Driver.Step(1);
+		Assert.DoesNotContain("VoBtRight", voice.pAudioSource.clip.name);
 		Driver.Run(0.5f);
+		Assert.StartsWith("VoBtRight", voice.pAudioSource.clip.name);
 		UiRoundIndicator meter = GameObject.Find("PfRoundIndicator").GetComponent<UiRoundIndicator>();
 		Assert.Equal(RoundStatus.FINISHED, meter.GetRoundStatus(0));
 		Assert.Equal("50", Item("PfUiBtToolbar", "ScoreBkg", "TxtScore"));
