@@ -1648,12 +1648,11 @@ public partial class FashionShowMain : MonoBehaviour
 	{
 		switch ( inEvent )
 		{
+			// COMPLETE and ERROR both lower the count.
 			case RsResourceLoadEvent.COMPLETE:
-				// Only COMPLETE lowers the count. An ERROR leaves it unchanged.
+			case RsResourceLoadEvent.ERROR:
 				--mAssetsPending;
 				break;
-				
-			case RsResourceLoadEvent.ERROR: break;
 		}
 		
 		// The flag makes sure the opponent is scored and the catwalk starts only once per load,
@@ -1672,10 +1671,9 @@ public partial class FashionShowMain : MonoBehaviour
 		switch ( inEvent )
 		{
 			case RsResourceLoadEvent.COMPLETE:
+			case RsResourceLoadEvent.ERROR:
 				--mDefaultAssetsPending;
 				break;
-				
-			case RsResourceLoadEvent.ERROR: break;
 		}
 		
 		if(mDefaultAssetsPending <= 0 && PlayerDefaultClothingXML != null)
