@@ -714,6 +714,7 @@ public class MyHouse : MonoBehaviour
 		if (l > 1)
 		{
 			Transform p = mUserParts[(int)GetPartType(rPath[0])].mPart;
+			if (p == null) return null;
 			string rBone = rPath[1];
 			// Segments after the first are joined again into a relative bone path; "Wall/A/B"
 			// looks up "A/B" under the Wall instance.
@@ -749,7 +750,7 @@ public class MyHouse : MonoBehaviour
 			Debug.LogError("Part " + pd.mGeoName + " is invalid ");
 		}
 		// Parts attach to the house root first; with exactly one parent bone they move under that
-		// bone of the parent part.
+		// bone of the parent part, when the part and its bone are there.
 		pd.mPart.parent = gameObject.transform;
 		
 
@@ -757,7 +758,9 @@ public class MyHouse : MonoBehaviour
 		// clone.
 		if( pd.mParentBoneList != null && pd.mParentBoneList.Length == 1)
 		{
-			pd.mPart.parent = GetParentBone(pd.mParentBoneList[0]);
+			Transform bone = GetParentBone(pd.mParentBoneList[0]);
+			if (bone != null)
+				pd.mPart.parent = bone;
 		}
 		
 		pd.mPart.localScale = new Vector3(1,1,1);
