@@ -14,9 +14,12 @@ public class ObHouseClickable : ObClickable
 	public void SetRoot(ObClickable rc)
 	{
 		mRootClickable = rc;
-		_HighlightShader = rc._HighlightShader;
-		_HighlightMaterial = rc._HighlightMaterial;
-		// The highlight fields are read from rc before this null check.
+		if (rc != null)
+		{
+			_HighlightShader = rc._HighlightShader;
+			_HighlightMaterial = rc._HighlightMaterial;
+		}
+		// The highlight fields are read from rc only when it is set.
 		if (rc == null) _UseGlobalActive = false;
 		_FirstOnly = true;
 	}
