@@ -797,6 +797,11 @@ public class RewardSequence : MonoBehaviour
             {
                 case "OKBtn":
                     {
+                        // The dialog has cleared the sequence's flags; the avatar is let go as A does.
+                        if (mbIsCHSequencePlaying)
+                        {
+                            AvAvatar.pState = AvAvatarState.IDLE;
+                        }
                         EndRewardSequence();
                     }
                     break;
