@@ -70,10 +70,9 @@ public class UiAVMenuSkin : UiAVStyleMenu
         else
         {
             // Legacy
-			if (style.pPresets.Length > 0)
+			if (style.pPresets.Length > 4)
 			{
-				// Index 4 is read whenever there is at least one preset, so fewer than five
-				// presets throws.
+				// Index 4 is read only when there are at least five presets.
 				tex = style.pPresets[4];
 			}
         }
