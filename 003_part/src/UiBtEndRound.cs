@@ -53,7 +53,9 @@ public class UiBtEndRound : UiInterface
 			Completion = TotalNumWD >= _BtRollerSquash._MaxBlueSandDollars ? true: false;
 			SpecialCompletion = TotalNumGD >= _BtRollerSquash._MaxGoldSandDollars? true: false;
 			GameObject gdObject = GameObject.Find("PfCompletionDialog");
-			UiCompletionDialog gdDialog = gdObject.GetComponent("UiCompletionDialog") as UiCompletionDialog;
+			if (gdObject == null)
+				_BtRollerSquash.EndGame();
+			UiCompletionDialog gdDialog = gdObject != null ? gdObject.GetComponent("UiCompletionDialog") as UiCompletionDialog : null;
 			// If the dialog component is missing, EndGame is not called here.
 			if(gdDialog!=null)
 			{
