@@ -66,11 +66,13 @@ public class UiDrillMode : UiInterface
 
         if (mClickProcessedFrame != Time.frameCount)
         {
-            // B returns to the main menu even while a load is pending.
+            // B returns to the main menu even while a load is pending, and drops that load.
             if (remote.GetButtonUp(WiiButton.B) || (Application.isEditor && Input.GetKeyUp("b")))
             {
                 UiInterface.MarkInputProcessed();
                 Input.ResetInputAxes();
+                mWaitingState = false;
+                SetDisabled(false);
 
                 UiGameMenu.pGameMenu.GoToMenuState(MenuState.MAINMENU);
             }
