@@ -334,8 +334,8 @@ public class UiPpSelectLevel : UiInterface
             UiPushToolbar.pInstance.ResetPlayerPosition();
         }
 
-        // Runs even when the toolbar lookup returned null above, and would then throw.
-        if (UiPushToolbar.pInstance.pRadarScript)
+        // Skipped when the toolbar lookup returned null above.
+        if (UiPushToolbar.pInstance != false && UiPushToolbar.pInstance.pRadarScript)
         {
             UiPushToolbar.pInstance.pRadarScript.enabled = false;
         }
