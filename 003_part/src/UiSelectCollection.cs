@@ -100,7 +100,10 @@ public class UiSelectCollection : UiInterface {
 			
 			// Index follows collection order from GetCollectionNames, which must match the reward
 			// system's per-collection counts.
-			FashionShowMain.pInstance.pRewardSystem.pCurrentActiveLesson = 0;
+			if (FashionShowMain.pInstance.pRewardSystem != null)
+			{
+				FashionShowMain.pInstance.pRewardSystem.pCurrentActiveLesson = 0;
+			}
 			
             foreach (string item in items) 
 			{
