@@ -56,10 +56,12 @@ public class UiTutorialDB : UiInterface
 	{
 		if (mScriptInstance != null && mScriptInstance.gameObject.active)
 		{
+			bool bWasEnabled = mScriptInstance.enabled;
 			mScriptInstance.enabled = true;
 			// Restarts the current screen from its beginning, then restarts its voice-over.
 			mScriptInstance.PlayTutorial(mScriptInstance.mCurrentScreen);
-			mScriptInstance.PlayTutAudio();
+			if (bWasEnabled)
+				mScriptInstance.PlayTutAudio();
 		}
 	}
 	
@@ -118,6 +120,8 @@ public class UiTutorialDB : UiInterface
 	/// </summary>
 	private void PlayTutorial(int screenIdx)
 	{
+		if (screenIdx < mTutorialArray.Length)
+			mCurrentScreen = screenIdx;
 		if (!gameObject.active)
 			gameObject.active = true;
 		
@@ -155,7 +159,7 @@ public class UiTutorialDB : UiInterface
 		Debug.Log("Sound stopped: " + snEvent.mClip.name + " SnEvent " + snEvent.mType.ToString() + " " + mCurrentScreen + " - " + mTutorialArray.Length);
 		// Moves on only when the current screen's own voice-over has ended and more screens
 		// follow. On the last screen the voice-over is played again.
-		if (snEvent.mClip.name.Equals(mTutorialArray[mCurrentScreen]._VOClip.name) && mCurrentScreen < mTutorialArray.Length - 1)
+		if (snEvent.mClip.name.Equals(mTutorialArray[mCurrentScreen]._VOClip.name) && mCurrentScreen < mTutorialArray.Length - 1 && !mbPlayAsHelp)
 		{
 			StopCurrentScreen();
 			PlayNextScreen();
@@ -294,8 +298,8 @@ public class UiTutorialDB : UiInterface
 				UiInterface.MarkInputProcessed();
 				Input.ResetInputAxes();
 				StopCurrentScreen();
-				// A on the last screen ends the tutorial. On any other screen it advances.
-				if (mCurrentScreen < mTutorialArray.Length - 1)
+				// A on the last screen or in help mode ends the tutorial. Otherwise it advances.
+				if (mCurrentScreen < mTutorialArray.Length - 1 && !mbPlayAsHelp)
 					PlayNextScreen();
 				else
 					TutorialDone();
