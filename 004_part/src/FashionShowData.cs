@@ -163,6 +163,8 @@ public class FashionShowData
         List<int> availableIndexes = new List<int>();
 
         int resultIndex = 0;
+        if (mCurrentCollectionIndex < 0)
+            return resultIndex;
         // Positions are 1-based so that 0 can mean none was found. Example: assignments Easy,
         // Hard, Easy with type Easy give {1, 3}; picking 3 reads Assignment[2].
         int index = 1;
