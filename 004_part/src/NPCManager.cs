@@ -239,9 +239,9 @@ public class NPCManager : MonoBehaviour
 		inNPC.transform.position	= inObject.transform.position;
 		inNPC.transform.rotation	= inObject.transform.rotation;
 		
-		// The stamp rule follows the old position: an NPC coming in from off screen gets no stamp
-		// here, so a first teleport from the off-screen spot leaves it unstamped.
-		if (was_pos.y != NPC_OUT_OF_VIEW_OFFSET_Y)
+		// The stamp rule follows the new position: an NPC arriving at a real spot is stamped
+		// there, including one coming in from the off-screen spot.
+		if (inNPC.transform.position.y != NPC_OUT_OF_VIEW_OFFSET_Y)
 		{
 			inNPC.SendMessage("StampCurrentPosition");	// stamp NPC at its new position
 		}
