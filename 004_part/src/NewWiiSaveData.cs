@@ -238,7 +238,7 @@ public class WsWebService
 			{
 				mWiiSaveGame.pAvatarData = inData;
 
-				inCallback (WsServiceType.SET_AVATAR, WsServiceEvent.ERROR, 1.0f, false, inUserData);
+				inCallback (WsServiceType.SET_AVATAR, WsServiceEvent.COMPLETE, 1.0f, true, inUserData);
 			}
 			
 			WiiFrameUpdate.ForcedSaveRecord ();
@@ -265,7 +265,7 @@ public class WsWebService
 			{
 				mWiiSaveGame.pProductData = inData;
 
-				inCallback (WsServiceType.SET_PRODUCT, WsServiceEvent.ERROR, 1.0f, false, inUserData);
+				inCallback (WsServiceType.SET_PRODUCT, WsServiceEvent.COMPLETE, 1.0f, true, inUserData);
 			}
 			
 			WiiFrameUpdate.ForcedSaveRecord ();
@@ -292,7 +292,7 @@ public class WsWebService
 			{
 				mWiiSaveGame.pHouseData = inData;
 
-				inCallback (WsServiceType.SET_HOUSE, WsServiceEvent.ERROR, 1.0f, false, inUserData);
+				inCallback (WsServiceType.SET_HOUSE, WsServiceEvent.COMPLETE, 1.0f, true, inUserData);
 			}
 			
 			WiiFrameUpdate.ForcedSaveRecord ();
