@@ -29,7 +29,7 @@ public class ProductConfig
     }
 
     // Used for memory reset.
-    private static string[] mTexturesUsed;
+    private static string[] mTexturesUsed = new string[2];
 
     /// <summary>
     /// Each read draws a new random pair into the same array, so an earlier returned array changes
