@@ -428,6 +428,7 @@ public class ProductData
         if (!found)
         {
             AddNewItem(inGame, 0, NO_CHANGE, NO_CHANGE);
+            mGameSatatusList[mGameSatatusList.Count - 1].DollarsCompletion += 1;
             Save();
         }
     }
