@@ -627,7 +627,7 @@ public class WiiFrameUpdate : MonoBehaviour
         // back by at least _AutoSaveSeconds, so the next frame passes the timer check at once.
         // With the default of 120, a time of -121 makes the test Time.time > -1, which is true
         // from the first frame.
-        if (mToBeSaved & Time.time > (mLastcheckTime + _AutoSaveSeconds) && mStartComplete)
+        if (mToBeSaved & Time.time > (mLastcheckTime + _AutoSaveSeconds) && mStartComplete && !mIsSaving)
         {
             Debug.Log("Time.time: " + Time.time + ", mLastcheckTime: " + mLastcheckTime + ", _AutoSaveSeconds: " + _AutoSaveSeconds);
             // The timer restarts when the save is queued, not when it finishes, so the next
@@ -639,7 +639,7 @@ public class WiiFrameUpdate : MonoBehaviour
             StartCoroutine(SaveWiiUserData());
         }
 
-        if (mIconToBeSaved)
+        if (mIconToBeSaved && !mIsSaving)
         {
             mIconToBeSaved = false;
             StartCoroutine(SaveWiiUserIconData());
