@@ -79,11 +79,12 @@ public class WiiLoadingScreen : MonoBehaviour
 	
 	private void Awake()
 	{
-		// A second copy returns without persisting or registering, so only the first instance is
-		// ever driven.
+		// A second copy is destroyed without persisting or registering, so only the first instance
+		// is ever driven or drawn.
 		if (mInstance != null)
 		{
 			Debug.LogError("ERROR: There is more than one instance of the loading screen!!");
+			Destroy(gameObject);
 			return;
 		}
 		

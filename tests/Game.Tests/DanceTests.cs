@@ -148,6 +148,9 @@ public class DanceTests
 		TestGame.Click(70, 440);
 		Driver.Run(3f);
 		Assert.Equal("Startup", Application.loadedLevelName);
+		// The loading screen kept from the first Startup stays the only one: no copy draws black over the splash.
+		Driver.Run(1f);
+		Assert.Single(Driver.pScreen, d => d.mTexture == "FadeBlack");
 		NewGameSaveData game = (NewGameSaveData)new NewGameSaveData().LoadGameSaveData(File.ReadAllBytes(Path.Combine(save, "S1data.bin")));
 		ProductDataGameSatatus dance = game.pProductData.GameSatatusArray.Single(g => g.GameName == (int)GameID.DANCE_SCENE && g.GameLevel == 0);
 		Assert.Equal(10, dance.DollarReward);
