@@ -106,7 +106,7 @@ public class WiiMote  {
 		for (i=0;i<_WiiGestureCounter;i++)
 		{		
 			// Get Data from Buffer
-			mNewAcc = _WiiMoteBuffer[_WiiGestureCounter-i].acceleration;
+			mNewAcc = _WiiMoteBuffer[_WiiGestureCounter-1-i].acceleration;
 			
 			//Data and Noise Filters;
 			if (mNewAcc.x >= -WiiMote.ACC_MAX && mNewAcc.x <= WiiMote.ACC_MAX)
@@ -158,9 +158,9 @@ public class WiiMote  {
 			  mDirNormal.y=f1*mDirVector.y;
 			  mDirNormal.z=f1*mDirVector.z; 
 			  Debug.Log("Vector Normal f1 = " + f1.ToString());
-			  Debug.Log("acceleration.ToString() = " + _WiiMoteBuffer[_WiiGestureCounter-i].acceleration.ToString());
-			  Debug.Log("accelerationSpeed.ToString() = " + _WiiMoteBuffer[_WiiGestureCounter-i].accelerationSpeed.ToString());
-			  Debug.Log("accelerationMagnitude.ToString() = " + _WiiMoteBuffer[_WiiGestureCounter-i].accelerationMagnitude.ToString());
+			  Debug.Log("acceleration.ToString() = " + _WiiMoteBuffer[_WiiGestureCounter-1-i].acceleration.ToString());
+			  Debug.Log("accelerationSpeed.ToString() = " + _WiiMoteBuffer[_WiiGestureCounter-1-i].accelerationSpeed.ToString());
+			  Debug.Log("accelerationMagnitude.ToString() = " + _WiiMoteBuffer[_WiiGestureCounter-1-i].accelerationMagnitude.ToString());
 			  Debug.Log("Direction Vector = " + mDirVector.ToString());
 			  Debug.Log("Swing Direction = " + mDirNormal.ToString());
 		
