@@ -13,19 +13,11 @@ public class SystemTests
 		Driver.Step(1);
 	}
 
-	private static void Key(string inKey)
-	{
-		Driver.SetKey(inKey, true);
-		Driver.Step(1);
-		Driver.SetKey(inKey, false);
-		Driver.Step(1);
-	}
-
 	/// <summary>A console line, typed and entered.</summary>
 	private static void Type(string inLine)
 	{
 		Driver.TypeText(inLine + "\n");
-		Key("return");
+		TestGame.Key("return");
 	}
 
 	private static bool Shown(string inText) { return Driver.pScreen.Any(d => d.mText != null && d.mText.Contains(inText)); }
@@ -45,7 +37,7 @@ public class SystemTests
 	public void TheConsoleKeptFromStartupAnswersEachCommand()
 	{
 		ToMainMenu();
-		Key("`");
+		TestGame.Key("`");
 		Type("FrameRate on");
 		Assert.True(Shown("framerate display ON"));
 		Assert.True(Shown("FPS"));
@@ -58,14 +50,14 @@ public class SystemTests
 		Assert.True(Shown("ERROR: Avatar not found"));
 		Type("Clear Avatar Parts");
 		Assert.True(Shown("Avatar parts cleared"));
-		Key("`");
+		TestGame.Key("`");
 		// One console, kept across the level changes; in a hub the avatar is set up.
 		Click(320, 140);
 		Driver.Run(3f);
 		Application.LoadLevel("IslandHub");
 		Driver.Run(2f);
 		Assert.Single(Object.FindObjectsOfType(typeof(UiConsole)));
-		Key("`");
+		TestGame.Key("`");
 		Assert.True(Shown("Avatar parts cleared"));
 		Type("Teleport Avatar To NPC Nobody");
 		Assert.True(Shown("ERROR: Can't find Nobody"));

@@ -60,6 +60,15 @@ public static class TestGame
 		Driver.Step(2);
 	}
 
+	/// <summary>A keyboard key for one frame, as the host's key does, then a frame more.</summary>
+	public static void Key(string inKey)
+	{
+		Driver.SetKey(inKey, true);
+		Driver.Step(1);
+		Driver.SetKey(inKey, false);
+		Driver.Step(1);
+	}
+
 	/// <summary>From the boot to the save slots (the README's start): the logo skipped with A, the splash, the
 	/// loading screen into GameMenu, its title.</summary>
 	public static void ToSlots()
