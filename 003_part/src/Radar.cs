@@ -9,8 +9,12 @@ public class Radar : MonoBehaviour
     public static Vector2 OUT_OF_RADAR = new Vector2(65000, 65000);
 
     Transform mCenterObject;
-    float mMapScale;
-    float mMaxDist;
+    /// <summary>
+    /// Objects within half of mMaxDist (20 m) show on the radar; mMapScale turns that radius into
+    /// the radar item's half width of 55 pixels.
+    /// </summary>
+    float mMapScale = 2.75f;
+    float mMaxDist = 40f;
     Vector2 mMapCenter;
 
     GameObject[] mPearls;

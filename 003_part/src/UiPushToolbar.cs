@@ -13,7 +13,7 @@ public class UiPushToolbar : UiToolbar
     /// Restart sets mCountdown to exactly this value; Update treats that value as "countdown not
     /// yet begun" and ticks it once before the numbered frames run.
     /// </summary>
-    private const float MAX_Countdown = 0f;
+    private const float MAX_Countdown = 3f;
     public float _GameTime;
 
     public int _GameId = 8;

@@ -42,8 +42,9 @@ public class PushGameTests
 	}
 
 	/// <summary>Level 01 from the select: the navigation tutorial (A ends it), then the seconds given; the
-	/// default lets the game's own tutorial, two steps of a 3 s voice each, end and the clock run a second.</summary>
-	private static void PlayFirstLevel(float inSeconds = 7f)
+	/// default lets the game's own tutorial, two steps of a 3 s voice each, end, the 3 s countdown run and
+	/// the clock run a second.</summary>
+	private static void PlayFirstLevel(float inSeconds = 10f)
 	{
 		Click(190, 120);
 		Click(530, 420);
@@ -54,7 +55,7 @@ public class PushGameTests
 	}
 
 	/// <summary>Straight into the level, as the engine loads it, and through its first level's tutorials.</summary>
-	private static void StartAt(string inLevel, float inSeconds = 7f)
+	private static void StartAt(string inLevel, float inSeconds = 10f)
 	{
 		TestGame.Start(null, TestGame.pRepo);
 		Application.LoadLevel(inLevel);
@@ -88,6 +89,9 @@ public class PushGameTests
 		Assert.True(Shown("Level 01"));
 
 		PlayFirstLevel();
+		// The radar: the goal under the avatar at its centre, the hard pearl 1.5 m ahead 4 pixels above it.
+		Assert.True(Drawn("IcoRadarGoal", 571, 411));
+		Assert.True(Drawn("IcoRadarHard", 571, 406.875f));
 		Driver.Run(4f);
 		Assert.Equal("3", Text("PfUiToolbar", "Count"));
 		Assert.Equal("00:55", Text("PfUiToolbar", "Time"));
@@ -187,6 +191,8 @@ public class PushGameTests
 		Driver.Step(3);
 		Assert.Equal(1, Toolbar._CurrentLevel);
 		Assert.Equal(Vector3.zero, avatar.transform.position);
+		// After the level's countdown.
+		Driver.Run(3f);
 		PressUp(30);
 		Assert.True(avatar.transform.position.z > 1f);
 	}
@@ -260,8 +266,17 @@ public class PushGameTests
 		Assert.False(Shown("Push the dodo eggs into the nest."));
 		Assert.True(Shown("Watch the radar to find them."));
 		Assert.Equal("01:00", Text("PfUiToolbar", "Time"));
-		Driver.Run(5f);
+		// Then a 3 s countdown, the avatar hidden and the clock still, before the clock runs.
+		Driver.Run(2.5f);
 		Assert.False(Shown("Watch the radar to find them."));
+		Assert.True(Toolbar.FindItem("CountDown2").IsVisible());
+		Assert.False(AvAvatar.pObject.active);
+		string time = Text("PfUiToolbar", "Time");
+		Driver.Run(2.5f);
+		Assert.True(Toolbar.FindItem("CountDown0").IsVisible());
+		Assert.Equal(time, Text("PfUiToolbar", "Time"));
+		Driver.Run(2.5f);
+		Assert.True(AvAvatar.pObject.active);
 		Assert.Equal("00:57", Text("PfUiToolbar", "Time"));
 		Click(50, 30);
 		Assert.True(Shown("Level 01"));
